@@ -150,7 +150,7 @@ public class ProjectileManager : MonoBehaviour
     }
     
     // -------------------------------------------------------
-    public void UnlockProjectile(ProjectileName type, bool saveAfterUnlocking)
+    public void UnlockProjectile(ProjectileName type, bool saveAfterUnlocking = true)
     {
         // Each case removes and then adds, so unlocking twice never duplicates an entry; it just
         // moves it to the end of the list.

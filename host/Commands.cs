@@ -1,0 +1,193 @@
+// Typed commands, turned into what a device (time, touches, buttons, tilt, focus) and the physics
+// engine (collisions) would deliver to the running scene.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Commands
+{
+	public const string Usage = "commands: wait SECONDS | click OBJECT METHOD [ARG] | press OBJECT X Y Z | drag OBJECT X Y Z | release OBJECT"
+		+ " | hit OBJECT | gui TEXT | tilt ORIENTATION | focus on|off | quit | show";
+
+	/// <summary>True once "quit" has run.</summary>
+	public static bool Quitting;
+
+	static Projectile _lastFired;
+	static Vector3 _lastTouch;
+
+	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	/// <summary>Runs one command line; returns what it prints (empty for none).</summary>
+	public static string Execute(string line)
+	{
+		string[] p = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (p.Length == 0 || p[0].StartsWith("#")) return "";
+		try {
+			switch (p[0]) {
+				case "wait" when p.Length == 2:
+					EngineHost.Run(F(p[1]));
+					return "";
+				case "click" when p.Length >= 3:
+					return Click(p[1], p[2], p.Length > 3 ? string.Join(" ", p.Skip(3)) : null);
+				case "press" when p.Length == 5:
+				case "drag" when p.Length == 5:
+					return Touch(p[1], p[0] == "press", new Vector3(F(p[2]), F(p[3]), F(p[4])));
+				case "release" when p.Length == 2:
+					return Release(p[1]);
+				case "hit" when p.Length == 2:
+					return Hit(p[1]);
+				case "gui" when p.Length >= 2:
+					EngineHost.PressGuiButton(line.Trim().Substring(4).Trim());
+					EngineHost.Step();
+					return "";
+				case "tilt" when p.Length == 2:
+					Input.SetDeviceOrientation((DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), p[1], true));
+					return "";
+				case "focus" when p.Length == 2 && (p[1] == "on" || p[1] == "off"):
+					EngineHost.Broadcast("OnApplicationPause", p[1] == "off");
+					EngineHost.Broadcast("OnApplicationFocus", p[1] == "on");
+					return "";
+				case "quit":
+					EngineHost.Broadcast("OnApplicationQuit");
+					Quitting = true;
+					return "";
+				case "show":
+					return Show();
+				case "help":
+					return Usage;
+			}
+		} catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException) {
+			return "error: " + e.Message + "\n" + Usage;
+		}
+		return "unknown command: " + line.Trim() + "\n" + Usage;
+	}
+
+	/// <summary>A live scene object by name (a clone may be asked for without "(Clone)"); active ones first.</summary>
+	public static GameObject Find(string name)
+	{
+		var all = EngineHost.Objects.Where(g => g && (g.name == name || g.name == name + "(Clone)")).ToList();
+		return all.FirstOrDefault(g => g.active) ?? all.FirstOrDefault();
+	}
+
+	static bool HasMethod(GameObject go, string method)
+	{
+		return go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+	}
+
+	/// <summary>A button press: NGUI sends the button's message to its target object.</summary>
+	static string Click(string name, string method, string arg)
+	{
+		GameObject go = Find(name);
+		if (go == null) return "error: no object named " + name;
+		if (!go.active) return "error: " + name + " is not active";
+		if (!HasMethod(go, method)) return "error: " + name + " has no method " + method;
+		if (arg == null) go.SendMessage(method);
+		else if (bool.TryParse(arg, out bool b)) go.SendMessage(method, b);
+		else if (int.TryParse(arg, out int i)) go.SendMessage(method, i);
+		else go.SendMessage(method, arg);
+		return "";
+	}
+
+	/// <summary>A finger down (press) or moving (drag) on the object, at a point of the pull plane; then a frame.</summary>
+	static string Touch(string name, bool press, Vector3 point)
+	{
+		GameObject go = Find(name);
+		if (go == null) return "error: no object named " + name;
+		UICamera.lastHit.point = point;
+		if (press) go.SendMessage("OnPress", true);
+		else go.SendMessage("OnDrag", new Vector2(point.x - _lastTouch.x, point.y - _lastTouch.y));
+		_lastTouch = point;
+		EngineHost.Step();
+		return "";
+	}
+
+	/// <summary>The finger lifts: a projectile that leaves the slingshot becomes the "last fired" one.</summary>
+	static string Release(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null) return "error: no object named " + name;
+		var waiting = Projectiles().Where(p => p.rigidbody.isKinematic).ToList();
+		go.SendMessage("OnPress", false);
+		Projectile fired = waiting.FirstOrDefault(p => p && !p.rigidbody.isKinematic);
+		if (fired != null) _lastFired = fired;
+		EngineHost.Step();
+		return fired != null ? "fired " + fired.type : "";
+	}
+
+	static IEnumerable<Projectile> Projectiles()
+	{
+		return EngineHost.Objects.Where(g => g && g.active).Select(g => g.GetComponent<Projectile>()).Where(p => p != null);
+	}
+
+	/// <summary>The last fired projectile collides with the object's collider (or its first child collider).</summary>
+	static string Hit(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null) return "error: no object named " + name;
+		Collider target = go.GetComponent<Collider>() ?? go.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled && c.gameObject.active);
+		if (target == null) return "error: " + name + " has no collider";
+		Projectile proj = _lastFired ? _lastFired : Projectiles().LastOrDefault(p => !p.rigidbody.isKinematic);
+		if (proj == null) return "error: no projectile in flight";
+		Vector3 point = target.bounds.center;
+		proj.transform.position = point;
+		EngineHost.Collide(proj.gameObject, target.gameObject, point);
+		return "";
+	}
+
+	/// <summary>True when the object and every parent are active (what would be drawn).</summary>
+	static bool Visible(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent) if (!t.gameObject.active) return false;
+		return true;
+	}
+
+	/// <summary>The screen as text: each visible panel with its visible labels (buttons as their click command).</summary>
+	public static string Show()
+	{
+		var sb = new StringBuilder();
+		var groups = new Dictionary<GameObject, List<string>>();
+		var order = new List<GameObject>();
+		foreach (var go in EngineHost.Objects) {
+			if (!go || !Visible(go)) continue;
+			var label = go.GetComponent<UILabel>();
+			var panel = go.GetComponent<UIPanel>();
+			var slider = go.GetComponent<UISlider>();
+			if (panel == null && label == null && slider == null) continue;
+			GameObject owner = null;
+			for (Transform t = go.transform; t != null && owner == null; t = t.parent) if (t.GetComponent<UIPanel>() != null) owner = t.gameObject;
+			if (owner != null && owner.name == "MainMenu" && !MainMenuManager.Instance.Active) continue;
+			owner = owner ?? go.transform.root.gameObject;
+			if (!groups.ContainsKey(owner)) { groups[owner] = new List<string>(); order.Add(owner); }
+			if (slider != null) groups[owner].Add(go.name + ": " + (int)Math.Round(slider.sliderValue * 100) + "%");
+			if (label == null || label.text.Length == 0) continue;
+			string text = label.text.Replace("\n", " / ");
+			groups[owner].Add(go.name.StartsWith("click ") ? "[" + text + "] -> " + go.name : go.name + ": " + text);
+		}
+		foreach (var owner in order) {
+			if (owner.GetComponent<UIPanel>() == null && groups[owner].Count == 0) continue;
+			sb.AppendLine((owner.GetComponent<UIPanel>() != null ? "panel " : "scene ") + owner.name);
+			foreach (var l in groups[owner]) sb.AppendLine("  " + l);
+		}
+		foreach (var go in EngineHost.Objects)
+			if (go && Visible(go) && go.GetComponent<GUIText>() != null) sb.AppendLine("text " + go.name + ": " + go.GetComponent<GUIText>().text);
+		var office = new List<string>();
+		foreach (var m in UnityEngine.Object.FindObjectsOfType(typeof(MonsterBehaviour)).Cast<MonsterBehaviour>())
+			if (m.state != MonsterState.Seated)
+				office.Add(m.name + " " + (m.isDecoy ? "decoy " : m.isPowerUp ? m.powerUp + " " : "") + m.state);
+		foreach (var b in UnityEngine.Object.FindObjectsOfType(typeof(BossBehaviour)).Cast<BossBehaviour>())
+			if (b.isActive) office.Add(b.name + " on a coffee run");
+		foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(Tankie)).Cast<Tankie>())
+			foreach (AnimationState a in t.coolerAnimation) if (a.enabled && a.name != t.idle.name) office.Add("Tankie " + a.name);
+		foreach (var e in UnityEngine.Object.FindObjectsOfType(typeof(HTExplosion)).Cast<HTExplosion>()) office.Add("explosion " + e.name);
+		if (office.Count > 0) sb.AppendLine("office: " + string.Join(", ", office));
+		foreach (var p in Projectiles()) sb.AppendLine("projectile " + p.type + (p.rigidbody.isKinematic ? " in the slingshot" : " flying") + " at " + p.transform.position);
+		var traj = UnityEngine.Object.FindObjectOfType<Trajectory>();
+		if (traj && traj.enabled && traj.hitObject) sb.AppendLine("aiming at " + traj.hitObject.name);
+		if (GUI.Buttons.Count > 0) sb.AppendLine("gui buttons: " + string.Join(", ", GUI.Buttons));
+		return sb.ToString().TrimEnd();
+	}
+}

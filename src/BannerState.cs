@@ -1,0 +1,4 @@
+public enum BannerState {
+	ready,
+	showing
+}

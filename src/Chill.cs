@@ -1,0 +1,9 @@
+/// <summary>
+/// The chill items; None (first) when the player holds none.
+/// </summary>
+public enum Chill {
+	None,
+	Pill,
+	Tablet,
+	Shot
+}

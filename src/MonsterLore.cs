@@ -1,0 +1,14 @@
+/// <summary>
+/// One character profile shown by LoreManager: name, photo sprite name and description.
+/// </summary>
+public class MonsterLore {
+	public string name;
+	public string photo;
+	public string descroption;
+
+	public MonsterLore(string name_, string photo_, string descroption_) {
+		name = name_;
+		photo = photo_;
+		descroption = descroption_;
+	}
+}

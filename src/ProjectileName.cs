@@ -1,0 +1,27 @@
+/// <summary>
+/// Every kind of ammo; blueApple is the tutorial's apple.
+/// </summary>
+public enum ProjectileName {
+	Apple,
+	Cinderblock,
+	Donut,
+	Enterprise,
+	Fish,
+	GolfTrophy,
+	Grenade,
+	HotChickPhoto,
+	Icecube,
+	Iron,
+	Lobster,
+	Cupcake,
+	Mug,
+	NinjaStar,
+	Pie,
+	Pineapple,
+	Porcupine,
+	RubiksCube,
+	Stapler,
+	knifeblock,
+	Cactus,
+	blueApple
+}

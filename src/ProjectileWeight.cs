@@ -1,0 +1,5 @@
+public enum ProjectileWeight {
+	Light,
+	Medium,
+	Heavy
+}

@@ -1,0 +1,4 @@
+public enum ScreenMessageState {
+	ready,
+	showing
+}

@@ -1,0 +1,4 @@
+public enum SlowMotionType {
+	PowerUp,
+	Boss
+}

@@ -1,0 +1,5 @@
+public enum StoreItemType {
+	SingleUse,
+	OneTimePurchase,
+	Upgradable
+}
