@@ -187,6 +187,7 @@ public static class Commands
 		foreach (var p in Projectiles()) sb.AppendLine("projectile " + p.type + (p.rigidbody.isKinematic ? " in the slingshot" : " flying") + " at " + p.transform.position);
 		var traj = UnityEngine.Object.FindObjectOfType<Trajectory>();
 		if (traj && traj.enabled && traj.hitObject) sb.AppendLine("aiming at " + traj.hitObject.name);
+		if (Time.timeScale != 1) sb.AppendLine("time runs at " + Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture) + "x");
 		if (GUI.Buttons.Count > 0) sb.AppendLine("gui buttons: " + string.Join(", ", GUI.Buttons));
 		return sb.ToString().TrimEnd();
 	}

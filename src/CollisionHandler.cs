@@ -103,15 +103,14 @@ public class CollisionHandler : MonoBehaviour {
 					if (parent) {
 						BossBehaviour bossBehaviour = parent.parent.GetComponent<BossBehaviour>();
 						if (bossBehaviour) {
-							bossBehaviour.BossHit(col, _self);
-							if (_self.destroysOnMonsterHit) {
-								_self.DestroyNow(false);
-							}
-
 							if (bossBehaviour.isActive) {
 								_monsterHitCount ++;
 
                                 GameManager.Instance.HandlePossibleMultipleMonsterHit(_monsterHitCount, parent.parent);
+							}
+							bossBehaviour.BossHit(col, _self);
+							if (_self.destroysOnMonsterHit) {
+								_self.DestroyNow(false);
 							}
 						}
 					}
