@@ -19,6 +19,14 @@ public static class Commands
 	static Projectile _lastFired;
 	static Vector3 _lastTouch;
 
+	/// <summary>Forgets the previous scene's touches and projectile (Scenes.Build calls it).</summary>
+	public static void Reset()
+	{
+		Quitting = false;
+		_lastFired = null;
+		_lastTouch = Vector3.zero;
+	}
+
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
 	/// <summary>Runs one command line; returns what it prints (empty for none).</summary>
@@ -163,7 +171,7 @@ public static class Commands
 			owner = owner ?? go.transform.root.gameObject;
 			if (!groups.ContainsKey(owner)) { groups[owner] = new List<string>(); order.Add(owner); }
 			if (slider != null) groups[owner].Add(go.name + ": " + (int)Math.Round(slider.sliderValue * 100) + "%");
-			if (label == null || label.text.Length == 0) continue;
+			if (label == null || string.IsNullOrEmpty(label.text)) continue;
 			string text = label.text.Replace("\n", " / ");
 			groups[owner].Add(go.name.StartsWith("click ") ? "[" + text + "] -> " + go.name : go.name + ": " + text);
 		}
@@ -182,6 +190,9 @@ public static class Commands
 			if (b.isActive) office.Add(b.name + " on a coffee run");
 		foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(Tankie)).Cast<Tankie>())
 			foreach (AnimationState a in t.coolerAnimation) if (a.enabled && a.name != t.idle.name) office.Add("Tankie " + a.name);
+		foreach (var m in UnityEngine.Object.FindObjectsOfType(typeof(MonsterAnimation)).Cast<MonsterAnimation>())
+			if (m.transform.parent == null || m.transform.parent.GetComponent<MonsterBehaviour>() == null)
+				foreach (AnimationState a in m.animation) if (a.enabled) office.Add(m.name + " " + a.name);
 		foreach (var e in UnityEngine.Object.FindObjectsOfType(typeof(HTExplosion)).Cast<HTExplosion>()) office.Add("explosion " + e.name);
 		if (office.Count > 0) sb.AppendLine("office: " + string.Join(", ", office));
 		foreach (var p in Projectiles()) sb.AppendLine("projectile " + p.type + (p.rigidbody.isKinematic ? " in the slingshot" : " flying") + " at " + p.transform.position);

@@ -264,6 +264,7 @@ public static partial class Scenes
 		a.descriptionLabel = Label("AwardDescription", go);
 		a.progress = Widget<UISlider>("AwardProgress", go);
 		a.check = Sprite("AwardCheck", go, "Checkmark");
+		Label("Done", a.check.gameObject, "(done)");
 		return Prefab(go);
 	}
 
@@ -306,11 +307,12 @@ public static partial class Scenes
 	static StoreItem Item(GameObject panel, string[] d, int kind)
 	{
 		var row = Obj(d[2], panel);
+		Label("Item", row, d[2]);
 		var item = new StoreItem { icon = Sprite("Icon", row, d[0]), description = Label("Description", row), price = Label("Price", row) };
 		item.coin = Sprite("Coin", item.price.gameObject, "Coin");
 		if (kind == 0) { item.upgrade = Label("Upgrade", row); item.slider = Widget<UISlider>("Level", row); }
 		if (kind == 1) item.quantity = Label("Quantity", row);
-		if (kind == 2) item.checkMark = Sprite("Owned", row, "Checkmark");
+		if (kind == 2) Label("Owned", (item.checkMark = Sprite("Owned", row, "Checkmark")).gameObject, "(owned)");
 		Button(row, "Store", d[1], kind == 0 ? "Upgrade" : "Buy");
 		return item;
 	}
@@ -342,9 +344,9 @@ public static partial class Scenes
 		Label("BucksHeading", bsp, "Corp. Bucks");
 		st.bucksLabel2 = Label("Bucks", bsp);
 		for (int i = 0; i < packs.Length; i++) Button(bsp, "Store", "BuyBucksPack" + (i + 1), packs[i] + " Bucks");
-		st.rateIt = Item(bsp, new[] { "rateIt", "RateCorpMonsters", "Rate It" }, 2);
+		st.rateIt = Item(bsp, new[] { "rateIt", "RateCorpMonsters", "Rate It" }, 3);
 		st.rateIt.isFreebie = true;
-		st.likeIt = Item(bsp, new[] { "likeIt", "LikeCorpMonsters", "Like It" }, 2);
+		st.likeIt = Item(bsp, new[] { "likeIt", "LikeCorpMonsters", "Like It" }, 3);
 		st.likeIt.isFreebie = true;
 		st.buckStoreReward = Anim(Obj("BucksReward", bsp), "Reward-Pop:1");
 		st.buckStoreRewardLabel = Label("BucksRewardLabel", st.buckStoreReward.gameObject);

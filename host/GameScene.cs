@@ -172,6 +172,7 @@ public static partial class Scenes
 		Label("Title", sp, "Settings");
 		Button(sp, "Settings", "ToggleTutorial", "Play Tutorial");
 		spm.tutorialCheckmark = Sprite("TutorialCheckmark", sp, "Checkmark");
+		Label("TutorialOn", spm.tutorialCheckmark.gameObject, "(checked)");
 		Button(sp, "UI", "PressResetButton", "Reset All Data");
 		Button(sp, "UI", "HideSettingsPanel", "Done");
 		uim.warningPanelAnim = Panel("WarningPanel", ui);

@@ -19,7 +19,8 @@ public static partial class Scenes
 		EngineHost.Reset();
 		// A fresh start of the app: the plug-ins forget their sessions, records and listeners too.
 		IABAndroid.Reset(); Prime31.FacebookAndroid.Reset(); Prime31.TwitterAndroid.Reset(); P31.FlurryAndroid.Reset();
-		PlayHavenManager.Reset(); PoolManager.Pools.Clear();
+		PlayHavenManager.Reset(); PoolManager.Pools.Clear(); GUI.Buttons.Clear();
+		Commands.Reset();
 		made.Clear();
 		hidden.Clear();
 		switch (name) {

@@ -100,7 +100,7 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Step();
 		}
 
-		// One frame: fixed steps, Start, Update, Invoke timers, coroutines, built-in components, LateUpdate, OnGUI,
+		// One frame: Start, fixed steps, Start for scripts enabled by them, Update, Invoke timers, coroutines, built-in components, LateUpdate, OnGUI,
 		// end-of-frame coroutines, destroys.
 		public static void Step()
 		{
@@ -108,6 +108,8 @@ namespace UnityEngine
 			FlushDestroys();
 			Time.Advance(FrameTime);
 			float dt = Time.deltaTime;
+			phase = PhaseUpdate;
+			foreach (var c in Running()) if (!c.started && c.Running) { c.started = true; Call(c, "Start"); }
 			phase = PhaseFixed;
 			for (int n = 0; Time.fixedDeltaTime > 0 && Time.fixedTime + Time.fixedDeltaTime <= Time.time && n < 200; n++)
 			{

@@ -16,13 +16,12 @@ namespace UnityEngine
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool register)
+		public GameObject(string name)
 		{
 			this.name = name;
 			_transform = new Transform();
 			Attach(_transform);
-			if (register) EngineHost.Register(this);
+			EngineHost.Register(this);
 		}
 
 		public Transform transform => _transform;
@@ -41,10 +40,13 @@ namespace UnityEngine
 				if (value) Activated(); else Deactivated();
 			}
 		}
+		// Every flag in the hierarchy is set first, then each object wakes (so Awake sees its children active).
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
-			foreach (var c in _transform.children.ToArray()) if (!c.destroyed) c.gameObject.SetActiveRecursively(state);
+			var changed = Tree(true).Where(g => g.activeSelf != state).ToList();
+			foreach (var g in changed) g.activeSelf = state;
+			foreach (var g in changed)
+				if (!g.prefab && !g.destroyed && g.activeSelf == state) { if (state) g.Activated(); else g.Deactivated(); }
 		}
 
 		internal void Activated()
