@@ -50,7 +50,7 @@ namespace UnityEngine
 			objects.Clear(); doomed.Clear(); MonoBehaviour.timers.Clear(); Coroutines.Clear();
 			Time.Reset();
 			Log.Clear(); Errors.Clear(); PendingGuiButton = null;
-			AudioSource.Played.Clear(); Application.Reset();
+			AudioSource.Played.Clear(); Application.Reset(); EngineSettings.Reset();
 			inFrame = false; phase = 0;
 			PlayerPrefs.Load();
 		}
