@@ -131,16 +131,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void EndGame() {
 		Debug.Log("[GameManager]: Game over");
-		Game.gameOver = true;
-		CancelInvoke();
-		WaveManager.Instance.Stop();
-		RageManager.Instance.Stop();
-		// Power-ups end before the score stops, since ending triple points restarts the counting.
-		StopPowerUps();
-		ScoreManager.Instance.Stop();
-		StatsManager.Instance.Stop();
-		SlowMotionManager.Instance.ForceStopSlowMotion();
-		boss.Stop();
+		StopRound();
 		foreach(MonsterBehaviour monster in WaveManager.Instance.monsters) {
 			monster.HandleGameOver(Random.Range(0f, 0.5f));
 		}
@@ -166,6 +157,23 @@ public class GameManager : MonoBehaviour {
 		SignManager.Instance.changeOnNextGame = true;
 
 		Invoke("ShowScorePanel", scorePanelDelay);
+	}
+
+	/// <summary>
+	/// Stops everything that runs during a round: waves, rage, power-ups, score counting, the stats
+	/// timer, slow motion and the boss.
+	/// </summary>
+	void StopRound() {
+		Game.gameOver = true;
+		CancelInvoke();
+		WaveManager.Instance.Stop();
+		RageManager.Instance.Stop();
+		// Power-ups end before the score stops, since ending triple points restarts the counting.
+		StopPowerUps();
+		ScoreManager.Instance.Stop();
+		StatsManager.Instance.Stop();
+		SlowMotionManager.Instance.ForceStopSlowMotion();
+		boss.Stop();
 	}
 
 	void ShowScorePanel() {
@@ -203,16 +211,8 @@ public class GameManager : MonoBehaviour {
 	public void SitDown() {
 		Debug.Log("[GameManager]: Back to work, the round is dropped");
 		_paused = false;
-		Game.gameOver = true;
-		CancelInvoke();
-		WaveManager.Instance.Stop();
-		RageManager.Instance.Stop();
-		StopPowerUps();
-		ScoreManager.Instance.Stop();
-		StatsManager.Instance.Stop();
 		SlowMotionManager.Instance.ResumeFromPaused();
-		SlowMotionManager.Instance.ForceStopSlowMotion();
-		boss.Stop();
+		StopRound();
 		WaveManager.Instance.ResetMonsters();
 		tankie.Reset(true);
 		Slingshot.Instance.CancelPreparations();
