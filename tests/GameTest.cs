@@ -1,6 +1,7 @@
 // The tests' base: a fresh saved-data folder, the scene built by the host's own scene code, and
 // commands run as the host runs them. The engine is static, so tests run one at a time.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +18,8 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(DataDir);
 		EngineHost.DataPath = DataDir;
 		UnityEngine.Random.InitState(1);
+		// Numbers read the same on every machine ("3.0", not "3,0").
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 	}
 
 	/// <summary>Builds a scene as the host's start does (saved data set before it is seen).</summary>
