@@ -321,8 +321,8 @@ public static partial class Scenes
 	{
 		var go = Obj("Store", ui);
 		var st = go.AddComponent<StoreManager>();
-		st.GooglePlayPublicKey = "corpmonsters-billing-key";
-		st.AppStoreReceiptValidationURL = "https://example.com/corp-monsters/receipts";
+		st.GooglePlayPublicKey = "game-billing-key";
+		st.AppStoreReceiptValidationURL = "https://example.com/game/receipts";
 
 		uim.itemsStorePanelAnim = Panel("ItemStorePanel", ui);
 		var isp = uim.itemsStorePanelAnim.gameObject;

@@ -137,7 +137,7 @@ public class MenuTests : GameTest
 		string screen = Show();
 		Assert.Contains("SocialReward: +150 / Bucks", screen);
 		Assert.Contains("TwitterRewardLabel: +150", screen);
-		Assert.Equal(new[] { "I just got 288 Anger Management Points on Corp. Monsters! Any challengers? market://details?id=com.corpmonsters" }, TwitterAndroid.Posts);
+		Assert.Equal(new[] { "I just got 288 Anger Management Points on Corp. Monsters! Any challengers? market://details?id=com.example.game" }, TwitterAndroid.Posts);
 		Run("click Social PostToFacebook; wait 1");
 		screen = Show();
 		Assert.Contains("SocialReward: Cha / Ching!", screen);
@@ -152,7 +152,7 @@ public class MenuTests : GameTest
 		Build();
 		Run("click MainMenu PressStoreButton; wait 1; click UI PressMoreBucksButton; wait 1; click Store RateCorpMonsters; wait 3; click Store LikeCorpMonsters; wait 3");
 		Assert.Contains("panel BucksStorePanel\n  Title: Bucks Store\n  BucksHeading: Corp. Bucks\n  Bucks: 500", Show());
-		Assert.Equal(new[] { "market://details?id=com.corpmonsters", "https://example.com/corp-monsters/page" }, Application.OpenedURLs);
+		Assert.Equal(new[] { "market://details?id=com.example.game", "https://example.com/game/page" }, Application.OpenedURLs);
 		Assert.Equal(500, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
 		Assert.Contains("Rate_App", FlurryAndroid.Events);
 		Assert.Contains("Facebook_Like", FlurryAndroid.Events);
