@@ -32,6 +32,21 @@ public class OfficeAndStoreTests : GameTest
 	}
 
 	[Fact]
+	public void AMonsterAndTheBossInOneShotMakeADoubleHit()
+	{
+		Play();
+		Run("click MainMenu PressPlayButton");
+		MonsterBehaviour monster = null;
+		for (int i = 0; i < 120 && monster == null; i++) {
+			Run("wait 0.5");
+			if (GameManager.Instance.boss.isActive) monster = System.Array.Find(WaveManager.Instance.monsters, m => m.isActive && !m.isDecoy && !m.isPowerUp);
+		}
+		Shot(0, -0.12f);
+		Run("hit " + monster.name + "Head; hit BossHead; wait 0.1");
+		Assert.Contains("Double Hit!", Show());
+	}
+
+	[Fact]
 	public void TankieReactsLeaksAndCries()
 	{
 		Play();
