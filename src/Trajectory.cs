@@ -109,7 +109,7 @@ public class Trajectory : MonoBehaviour {
 		}
 		
 		if (targetMark) {
-			targetMark.renderer.enabled = true;
+			targetMark.renderer.enabled = _hitObject != null;
 		}
 	}
 }

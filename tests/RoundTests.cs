@@ -96,6 +96,17 @@ public class RoundTests : GameTest
 	}
 
 	[Fact]
+	public void TheAimMarkerShowsOnlyWhileThePathMeetsSomething()
+	{
+		Play(3);
+		Run("press PullPlane 0 0 0; drag PullPlane 0.63 0.02 -0.7; drag PullPlane 0.63 0.02 -0.7");
+		Assert.True(Get<Renderer>("TargetMark").enabled);
+		Run("drag PullPlane 0 -0.5 -0.7");
+		Assert.DoesNotContain("aiming at", Show());
+		Assert.False(Get<Renderer>("TargetMark").enabled);
+	}
+
+	[Fact]
 	public void HittingTwoMonstersScoresADoubleHit()
 	{
 		Play(10);
