@@ -170,7 +170,7 @@ public class SlowMotionManager : MonoBehaviour {
 		if (_activeSlowMotions.Contains(SlowMotionType.PowerUp)) {
 			float speedFactor = (100-PowerUpManager.Instance.SlowMotionAmount())/100f;
 			this.StopLerpingTime();		
-			Time.timeScale = speedFactor;
+			Time.timeScale = _targetTimeScale = speedFactor;
 		} else {
 			SoundManager.Instance.PlaySlowMoEnd();
 			yield return StartCoroutine("TurnOffSlowMotion", 0.5f);

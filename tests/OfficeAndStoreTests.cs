@@ -47,6 +47,24 @@ public class OfficeAndStoreTests : GameTest
 	}
 
 	[Fact]
+	public void ASlowMotionPowerUpKeepsItsSpeedThroughAPauseAfterTheBossSlowMotion()
+	{
+		PlayerPrefs.SetInt(Key.Make("Inv.SlowMotion"), 2);
+		Play();
+		Run("click MainMenu PressPlayButton; wait 2");
+		var slow = SlowMotionManager.Instance;
+		slow.StartSlowMotion(SlowMotionType.PowerUp);
+		slow.StartSlowMotion(SlowMotionType.Boss);
+		Run("wait 0.5");
+		slow.StopSlowMotion(SlowMotionType.Boss);
+		Run("wait 0.1");
+		float powerUpSpeed = Time.timeScale;
+		Assert.InRange(powerUpSpeed, 0.2f, 0.9f);
+		Run("click UI PressPauseButton; wait 1; click UI PressResumeButton; wait 1");
+		Assert.Equal(powerUpSpeed, Time.timeScale, 3);
+	}
+
+	[Fact]
 	public void TankieReactsLeaksAndCries()
 	{
 		Play();
