@@ -4,14 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 
 public static class Commands
 {
-	public const string Usage = "commands: wait SECONDS | click OBJECT METHOD [ARG] | press OBJECT X Y Z | drag OBJECT X Y Z | release OBJECT"
-		+ " | hit OBJECT | gui TEXT | tilt ORIENTATION | focus on|off | quit | show";
+	public const string Usage = "commands: wait SECONDS | click OBJECT METHOD | press OBJECT X Y Z | drag OBJECT X Y Z | release OBJECT"
+		+ " | hit OBJECT [OTHER] | gui TEXT | tilt ORIENTATION | focus on|off | quit | show";
 
 	/// <summary>True once "quit" has run.</summary>
 	public static bool Quitting;
@@ -40,14 +39,14 @@ public static class Commands
 					EngineHost.Run(F(p[1]));
 					return "";
 				case "click" when p.Length >= 3:
-					return Click(p[1], p[2], p.Length > 3 ? string.Join(" ", p.Skip(3)) : null);
+					return Click(p);
 				case "press" when p.Length == 5:
 				case "drag" when p.Length == 5:
 					return Touch(p[1], p[0] == "press", new Vector3(F(p[2]), F(p[3]), F(p[4])));
 				case "release" when p.Length == 2:
 					return Release(p[1]);
-				case "hit" when p.Length == 2:
-					return Hit(p[1]);
+				case "hit" when p.Length == 2 || p.Length == 3:
+					return Hit(p[1], p.Length == 3 ? p[2] : null);
 				case "gui" when p.Length >= 2:
 					EngineHost.PressGuiButton(line.Trim().Substring(4).Trim());
 					EngineHost.Step();
@@ -81,22 +80,14 @@ public static class Commands
 		return all.FirstOrDefault(g => g.active) ?? all.FirstOrDefault();
 	}
 
-	static bool HasMethod(GameObject go, string method)
+	/// <summary>A button press: only a shown button ("click TARGET METHOD", as show lists it) sends its message to its target.</summary>
+	static string Click(string[] p)
 	{
-		return go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
-	}
-
-	/// <summary>A button press: NGUI sends the button's message to its target object.</summary>
-	static string Click(string name, string method, string arg)
-	{
-		GameObject go = Find(name);
-		if (go == null) return "error: no object named " + name;
-		if (!go.active) return "error: " + name + " is not active";
-		if (!HasMethod(go, method)) return "error: " + name + " has no method " + method;
-		if (arg == null) go.SendMessage(method);
-		else if (bool.TryParse(arg, out bool b)) go.SendMessage(method, b);
-		else if (int.TryParse(arg, out int i)) go.SendMessage(method, i);
-		else go.SendMessage(method, arg);
+		string button = string.Join(" ", p);
+		if (!EngineHost.Objects.Any(g => g && g.name == button && Visible(g))) return "error: no button on screen sends " + string.Join(" ", p.Skip(1));
+		GameObject go = Find(p[1]);
+		if (go == null || !go.active) return "error: " + p[1] + " is not active";
+		go.SendMessage(p[2]);
 		return "";
 	}
 
@@ -131,13 +122,27 @@ public static class Commands
 		return EngineHost.Objects.Where(g => g && g.active).Select(g => g.GetComponent<Projectile>()).Where(p => p != null);
 	}
 
-	/// <summary>The last fired projectile collides with the object's collider (or its first child collider).</summary>
-	static string Hit(string name)
+	/// <summary>The object's collider (its own or its first live child's), or null with the error line when there is none or it is off.</summary>
+	static Collider LiveCollider(string name, out string error)
 	{
 		GameObject go = Find(name);
-		if (go == null) return "error: no object named " + name;
-		Collider target = go.GetComponent<Collider>() ?? go.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled && c.gameObject.active);
-		if (target == null) return "error: " + name + " has no collider";
+		Collider c = go == null ? null : go.GetComponent<Collider>() ?? go.GetComponentsInChildren<Collider>().FirstOrDefault(k => k.enabled && k.gameObject.active);
+		error = go == null ? "error: no object named " + name : c == null ? "error: " + name + " has no collider"
+			: !c.enabled || !Visible(c.gameObject) ? "error: " + name + "'s collider is off" : null;
+		return error == null ? c : null;
+	}
+
+	/// <summary>The last fired projectile (or, given OTHER, the named object) collides with the target's live collider.</summary>
+	static string Hit(string name, string other)
+	{
+		Collider target = LiveCollider(other ?? name, out string error);
+		if (target == null) return error;
+		if (other != null) {
+			Collider mover = LiveCollider(name, out error);
+			if (mover == null) return error;
+			EngineHost.Collide(mover.gameObject, target.gameObject, target.bounds.center);
+			return "";
+		}
 		Projectile proj = _lastFired ? _lastFired : Projectiles().LastOrDefault(p => !p.rigidbody.isKinematic);
 		if (proj == null) return "error: no projectile in flight";
 		Vector3 point = target.bounds.center;
@@ -146,10 +151,14 @@ public static class Commands
 		return "";
 	}
 
-	/// <summary>True when the object and every parent are active (what would be drawn).</summary>
+	/// <summary>True when the object and every parent are active (what would be drawn), and not on a main menu that is away.</summary>
 	static bool Visible(GameObject go)
 	{
-		for (Transform t = go.transform; t != null; t = t.parent) if (!t.gameObject.active) return false;
+		for (Transform t = go.transform; t != null; t = t.parent) {
+			if (!t.gameObject.active) return false;
+			var menu = t.GetComponent<MainMenuManager>();
+			if (menu != null && !menu.Active) return false;
+		}
 		return true;
 	}
 
@@ -167,7 +176,6 @@ public static class Commands
 			if (panel == null && label == null && slider == null) continue;
 			GameObject owner = null;
 			for (Transform t = go.transform; t != null && owner == null; t = t.parent) if (t.GetComponent<UIPanel>() != null) owner = t.gameObject;
-			if (owner != null && owner.name == "MainMenu" && !MainMenuManager.Instance.Active) continue;
 			owner = owner ?? go.transform.root.gameObject;
 			if (!groups.ContainsKey(owner)) { groups[owner] = new List<string>(); order.Add(owner); }
 			if (slider != null) groups[owner].Add(go.name + ": " + (int)Math.Round(slider.sliderValue * 100) + "%");

@@ -231,6 +231,7 @@ public class GameManager : MonoBehaviour {
 		AwardManager.Instance.Reset();
 		RankingAndAchievementsManager.Instance.ResetAchievements();
 		TutorialManager.Instance.TurnOnTutorial();
+		SettingsPanelManager.Instance.UpdateUI();
 		UIManager.Instance.UpdateStoreBadge();
 	}
 
@@ -285,13 +286,11 @@ public class GameManager : MonoBehaviour {
 	public void HandlePossibleMultipleMonsterHit(int hitCount, Transform monster) {
 		if(hitCount < 2) return;
 
-		int points = doubleHitPoints * (hitCount - 1);
-		int bucks = doubleHitBucks * (hitCount - 1);
-		monster.GetComponent<Reward>().ShowRewards(points, false, 0.5f);
-		ParticleManager.Instance.HandleMultipleMonsterHit(monster, bucks, points, hitCount, 0.5f);
+		monster.GetComponent<Reward>().ShowRewards(doubleHitPoints, false, 0.5f);
+		ParticleManager.Instance.HandleMultipleMonsterHit(monster, doubleHitBucks, doubleHitPoints, hitCount, 0.5f);
 		StatsManager.Instance.DoubleHit();
 		ScreenMessageManager.Instance.ShowMessage(hitCount == 2 ? "Double Hit!" : hitCount == 3 ? "Triple Hit!" : hitCount + "x Hit!");
-		StartCoroutine(AddDoubleHitBonus(points, bucks, 0.5f));
+		StartCoroutine(AddDoubleHitBonus(doubleHitPoints, doubleHitBucks, 0.5f));
 	}
 
 	/// <summary>

@@ -283,8 +283,6 @@ public class StatsManager : MonoBehaviour{
 		gameTimeLabelInScorePanel.text = FormatTime(gameStats.gameTime, false, true, true);
 		lifeStats.angerManagermentPoints += angerPoints;
 		AwardManager.Instance.CheckForAngerManagementPointsAward(lifeStats.angerManagermentPoints);
-		lifeStats.corpBucks += corpBucks;
-		AwardManager.Instance.CheckForRetiredMonster(lifeStats.corpBucks);
 		lifeStats.totalTimePlayed += gameStats.gameTime;
 		AwardManager.Instance.CheckForTotalTimePlayedAward(lifeStats.totalTimePlayed);
 		AwardManager.Instance.CheckForTotalGamesPlayedAward(++lifeStats.totalGamesPlayed);
@@ -300,9 +298,13 @@ public class StatsManager : MonoBehaviour{
 		CheckBestScores (angerPoints, corpBucks);
 	}
 
+	/// <summary>
+	/// Every buck banked (a round's, a reward, a purchase) is counted here once, and saved at once.
+	/// </summary>
 	public void BoughtBucks(int bucks){
 		lifeStats.corpBucks += bucks;
 		AwardManager.Instance.CheckForRetiredMonster(lifeStats.corpBucks);
+		Save();
 	}
 	
 	public void ConsumedChillPill(){

@@ -134,14 +134,35 @@ public class MenuRulesTests : GameTest
 	{
 		Build();
 		TutorialOff();
+		Run("click MainMenu PressPlayButton; wait 60; click UI PressBackButtonOnUnlockedPanel");
+		int bucks = Bucks;
 		Run("click Social PostToTwitter; wait 1; click Social PostToTwitter; wait 1; click Social PostToFacebook; wait 1; click Social PostToFacebook; wait 1");
-		Assert.Equal(300, Bucks);
+		Assert.Equal(bucks + 300, Bucks);
 		Assert.Single(TwitterAndroid.Posts);
 		Assert.Single(Facebook.Requests);
-		Run("click MainMenu PressPlayButton; wait 1; click Social PostToTwitter; wait 1; click Social PostToFacebook; wait 1");
-		Assert.Equal(600, Bucks);
+		Run("click UI PressPlayAgainButton; wait 60");
+		bucks = Bucks;
+		Run("click Social PostToTwitter; wait 1; click Social PostToFacebook; wait 1");
+		Assert.Equal(bucks + 300, Bucks);
 		Assert.Equal(2, TwitterAndroid.Posts.Count);
 		Assert.Equal(2, Facebook.Requests.Count);
+	}
+
+	[Fact]
+	public void LifetimeBucksCountEachBankedBuckOnceAndAreKept()
+	{
+		Build();
+		TutorialOff();
+		Run("click MainMenu PressPlayButton; wait 10");
+		Shot();
+		Run("hit HottieHead; wait 60; click UI PressBackButtonOnUnlockedPanel; click Social PostToTwitter; wait 1");
+		Run("click UI PressCloseScorePanel; wait 1; click MainMenu PressTPSButton; wait 1");
+		Assert.Equal(160, Bucks);
+		Assert.Contains("LifetimeBucks: 160", Show());
+		Run("quit");
+		Build();
+		Run("click MainMenu PressTPSButton; wait 1");
+		Assert.Contains("LifetimeBucks: 160", Show());
 	}
 
 	[Fact]

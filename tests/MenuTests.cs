@@ -119,6 +119,7 @@ public class MenuTests : GameTest
 		Run("click UI PressWarningNukeButton; wait 1");
 		string screen = Show();
 		Assert.DoesNotContain("panel WarningPanel", screen);
+		Assert.Contains("TutorialOn: (checked)", screen);
 		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
 		Assert.Equal(0, StatsManager.Instance.GamesPlayed());
 		Assert.True(TutorialManager.Instance.playOnNextGame);

@@ -95,7 +95,7 @@ public class OfficeAndStoreTests : GameTest
 		Play();
 		Run("click MainMenu PressPlayButton; wait 3");
 		Shot(-0.5f, -0.2f);
-		Run("hit Plant");
+		Run("hit Plant; hit Plant Floor");
 		int afterPlant = ScoreManager.Instance.Score;
 		Run("wait 1");
 		Shot(-0.3f, -0.2f);
@@ -108,10 +108,18 @@ public class OfficeAndStoreTests : GameTest
 		Assert.True(ScoreManager.Instance.Score > afterPlant);
 		Run("press Sign 0 4.5 22");
 		Assert.Equal(1, StatsManager.Instance.gameStats.signTaps);
-		Run("wait 16");
+		// Hidden 3 s after landing, the plant lets a shot through; it is back 13 s after landing.
+		Run("wait 1.5");
+		Shot(-0.5f, -0.2f);
+		Assert.Equal("error: Plant's collider is off", Run("hit Plant"));
+		Run("wait 14.5");
 		Assert.False(oldPlaque);
 		Assert.True(PropManager.Instance.plaque.GetComponent<Plaque>().inPlace);
 		Assert.True(PropManager.Instance.clock.GetComponent<Clock>().inPlace);
+		int score = ScoreManager.Instance.Score;
+		Shot(-0.5f, -0.2f);
+		Run("hit Plant; wait 0.1");
+		Assert.True(ScoreManager.Instance.Score >= score + 25);
 	}
 
 	[Fact]
@@ -135,9 +143,9 @@ public class OfficeAndStoreTests : GameTest
 	public void ChillTabletLowersRageAndIsUsedUp()
 	{
 		Play(3000);
-		Run("click Store BuyChillTablet");
+		Run("click MainMenu PressStoreButton; wait 1; click Store BuyChillTablet");
 		Assert.Equal(1, PlayerPrefs.GetInt(Key.Make("Inv.ChillTablet")));
-		Run("click MainMenu PressPlayButton; wait 12");
+		Run("click UI PressStoreBackButton; wait 1; click MainMenu PressPlayButton; wait 12");
 		Assert.Contains("ChillBar: 100%", Show());
 		float rage = RageManager.Instance.Rage;
 		Run("click GameManager ActivateNextChill; wait 1");

@@ -107,24 +107,25 @@ public class RoundTests : GameTest
 	}
 
 	[Fact]
-	public void HittingTwoMonstersScoresADoubleHit()
+	public void HittingThreeMonstersPaysTheBonusOnceForEachAfterTheFirst()
 	{
 		Play(10);
-		Assert.Contains("Hottie Standing, Backstabber Standing", Show());
+		Assert.Contains("Hottie Standing, Backstabber Standing, Assistant Standing", Show());
 		Shot();
-		Run("hit HottieHead; hit BackstabberHead; wait 0.3");
+		Run("hit HottieHead; hit BackstabberHead; hit AssistantHead; wait 0.3");
 		Assert.True(Commands.Find("Coin").active && Get<ParticleSystem>("Coin").particleCount > 0);
 		Run("wait 0.7");
 		string screen = Show();
 		Assert.Contains("HottieRewardLabel: +100", screen);
 		Assert.Contains("BackstabberRewardLabel: +200", screen);
+		Assert.Contains("AssistantRewardLabel: +200", screen);
 		Assert.Contains("ScreenMessageText: Double Hit!", screen);
-		Assert.Contains("Bucks: 30", screen);
+		Assert.Contains("Bucks: 50", screen);
 		Assert.DoesNotContain("Hottie Standing", screen);
-		Assert.True(ScoreManager.Instance.Score >= 390);
+		Assert.True(ScoreManager.Instance.Score >= 590);
 		Assert.Equal(1, StatsManager.Instance.gameStats.hottieHits);
-		Assert.Equal(1, StatsManager.Instance.gameStats.backstabberHits);
-		Assert.Equal(2, EngineHost.Objects.Select(g => g.GetComponent<Award>()).Single(a => a != null && a.id == Key.Make("Award.LittleMonster")).currentValue);
+		Assert.Equal(1, StatsManager.Instance.gameStats.assistantHits);
+		Assert.Equal(3, EngineHost.Objects.Select(g => g.GetComponent<Award>()).Single(a => a != null && a.id == Key.Make("Award.LittleMonster")).currentValue);
 	}
 
 	[Fact]
@@ -168,13 +169,36 @@ public class RoundTests : GameTest
 	}
 
 	[Fact]
+	public void TheHostPressesOnlyShownButtonsAndHitsOnlyLiveColliders()
+	{
+		Build();
+		Assert.Equal("error: no button on screen sends Store AddBucks 100000", Run("click Store AddBucks 100000"));
+		Assert.StartsWith("error", Run("click UI PressPauseButton"));
+		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
+		Assert.False(GameManager.Instance.IsPaused);
+
+		TutorialOff();
+		Run("click MainMenu PressPlayButton; wait 25");
+		MonsterBehaviour decoy = null;
+		for (int i = 0; i < 100 && decoy == null; i++) {
+			Run("wait 0.1");
+			decoy = System.Array.Find(WaveManager.Instance.monsters, m => m.state == MonsterState.LoweringDecoy);
+		}
+		int score = ScoreManager.Instance.Score;
+		Shot();
+		Assert.Equal("error: " + decoy.name + "Decoy's collider is off", Run("hit " + decoy.name + "Decoy"));
+		Assert.True(ScoreManager.Instance.Score >= score);
+		Assert.Equal(0, StatsManager.Instance.gameStats.decoyHits);
+	}
+
+	[Fact]
 	public void PowerUpsTriplePointsAndBucksSlowTimeAndFillTheVault()
 	{
 		PlayerPrefs.SetInt(Key.Make("Inv.AvailableBucks"), 3000);
 		Build();
 		TutorialOff();
-		Run("click Store UpgradeTriplePoints; click Store UpgradeTripleBucks; click Store UpgradeSlowMotion; click Store UpgradeOfficeVault");
-		Run("click MainMenu PressPlayButton; wait 25");
+		Run("click MainMenu PressStoreButton; wait 1; click Store UpgradeTriplePoints; click Store UpgradeTripleBucks; click Store UpgradeSlowMotion; click Store UpgradeOfficeVault");
+		Run("click UI PressStoreBackButton; wait 1; click MainMenu PressPlayButton; wait 25");
 		Assert.Contains("Bucks: 100", Show());
 		Assert.Contains("Hottie TripleBucks Standing", Show());
 		Shot();

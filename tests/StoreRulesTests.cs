@@ -39,7 +39,7 @@ public class StoreRulesTests : GameTest
 	public void SingleUseItemsStackAndAreUsedUp()
 	{
 		BuildWith(("Inv.AvailableBucks", 5000));
-		Run("click Store BuyChillTablet; click Store BuyChillTablet");
+		Run("click MainMenu PressStoreButton; wait 1; click Store BuyChillTablet; click Store BuyChillTablet");
 		Assert.Equal("x2", Store.chillTablet.quantity.text);
 		Assert.Equal(2, Saved("Inv.ChillTablet"));
 		Store.UseChillTablet();
@@ -55,7 +55,7 @@ public class StoreRulesTests : GameTest
 	public void OneTimePurchasesAreBoughtOnceAndShortBucksBuyNothing()
 	{
 		BuildWith(("Inv.AvailableBucks", 1000));
-		Run("click Store BuyCupcake; click Store BuyCupcake; wait 1");
+		Run("click MainMenu PressStoreButton; wait 1; click Store BuyCupcake; click Store BuyCupcake; wait 1");
 		Assert.Equal(500, Saved("Inv.AvailableBucks"));
 		Assert.Equal(1, Saved("Inv.Cupcake"));
 		Assert.True(Store.cupcake.checkMark.gameObject.active);
@@ -78,7 +78,7 @@ public class StoreRulesTests : GameTest
 		// Five upgrades at 250 and the cupcake at exactly 500.
 		Assert.Equal("6", UIManager.Instance.storeInBudgetLabel.text);
 		Assert.True(UIManager.Instance.storeBadge.gameObject.active);
-		Run("click Store BuyCupcake");
+		Run("click MainMenu PressStoreButton; wait 1; click Store BuyCupcake");
 		UIManager.Instance.UpdateStoreBadge();
 		Assert.False(UIManager.Instance.storeBadge.gameObject.active);
 		Assert.False(UIManager.Instance.storeInBudgetLabel.gameObject.active);
