@@ -185,7 +185,7 @@ public static partial class Scenes
 		uim.infoPanelAnim = uim.creditsPabelAnim = Panel("InfoPanel", ui);
 		var ip = uim.infoPanelAnim.gameObject;
 		Label("Title", ip, "Info & Credits");
-		Label("Credits", ip, "Corp. Monsters\nA game about the office.\nDesign, art, code and sound by the Corp. Monsters team.");
+		Label("Credits", ip, "");
 		Button(ip, "PlayHavenManager", "ShowMoreGames", "More Games");
 		Button(ip, "UI", "PressCloseCreditsPanel", "Back");
 

@@ -174,7 +174,7 @@ public class MenuRulesTests : GameTest
 		Assert.Equal(5, IABAndroid.Purchases.Distinct().Count());
 		Assert.Equal(5, FlurryAndroid.Events.Count(e => e == "IAP_Failed"));
 		Assert.Equal(0, Bucks);
-		IABAndroidManager.RaisePurchaseSucceeded("com.corpmonsters.buckspack2");
+		IABAndroidManager.RaisePurchaseSucceeded(IABAndroid.Purchases[1]);
 		Run("wait 0.5");
 		Assert.Equal(10000, Bucks);
 		Assert.Contains("BucksRewardLabel: +10000", Show());

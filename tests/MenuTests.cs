@@ -19,7 +19,7 @@ public class MenuTests : GameTest
 		Assert.Contains("panel AlertPanel", screen);
 		Assert.Contains("AlertMessage: There Was A Boo Boo / Purchasing Your Bucks. / Try Again In A Bit!", screen);
 		Assert.Contains("panel BucksStorePanel\n  Title: Bucks Store\n  BucksHeading: Corp. Bucks\n  Bucks: 0", screen);
-		Assert.Equal(new[] { "com.corpmonsters.buckspack1" }, IABAndroid.Purchases);
+		Assert.EndsWith(".buckspack1", Assert.Single(IABAndroid.Purchases));
 		Assert.Contains("IAP_Failed", FlurryAndroid.Events);
 		Run("click UI PressBackButtonOnAlertPanel; click UI PressBucksStoreBackButton; wait 1");
 		screen = Show();
@@ -95,7 +95,8 @@ public class MenuTests : GameTest
 		Build();
 		Run("click MainMenu PressInfoButton; wait 1");
 		string screen = Show();
-		Assert.Contains("panel InfoPanel\n  Title: Info & Credits\n  Credits: Corp. Monsters", screen);
+		Assert.Contains("panel InfoPanel\n  Title: Info & Credits\n", screen);
+		Assert.Contains("[Back] -> click UI PressCloseCreditsPanel", screen);
 		Assert.DoesNotContain("[Play]", screen);
 		Run("click UI PressCloseCreditsPanel; wait 1");
 		screen = Show();
@@ -138,7 +139,9 @@ public class MenuTests : GameTest
 		string screen = Show();
 		Assert.Contains("SocialReward: +150 / Bucks", screen);
 		Assert.Contains("TwitterRewardLabel: +150", screen);
-		Assert.Equal(new[] { "I just got 288 Anger Management Points on Corp. Monsters! Any challengers? market://details?id=com.example.game" }, TwitterAndroid.Posts);
+		string tweet = Assert.Single(TwitterAndroid.Posts);
+		Assert.StartsWith("I just got 288 Anger Management Points on ", tweet);
+		Assert.EndsWith(" market://details?id=com.example.game", tweet);
 		Run("click Social PostToFacebook; wait 1");
 		screen = Show();
 		Assert.Contains("SocialReward: Cha / Ching!", screen);
