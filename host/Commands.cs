@@ -76,7 +76,7 @@ public static class Commands
 	/// <summary>A live scene object by name (a clone may be asked for without "(Clone)"); active ones first.</summary>
 	public static GameObject Find(string name)
 	{
-		var all = EngineHost.Objects.Where(g => g && (g.name == name || g.name == name + "(Clone)")).ToList();
+		var all = EngineHost.Objects.Where(g => (g.name == name || g.name == name + "(Clone)")).ToList();
 		return all.FirstOrDefault(g => g.active) ?? all.FirstOrDefault();
 	}
 
@@ -84,7 +84,7 @@ public static class Commands
 	static string Click(string[] p)
 	{
 		string button = string.Join(" ", p);
-		if (!EngineHost.Objects.Any(g => g && g.name == button && Visible(g))) return "error: no button on screen sends " + string.Join(" ", p.Skip(1));
+		if (!EngineHost.Objects.Any(g => g.name == button && Visible(g))) return "error: no button on screen sends " + string.Join(" ", p.Skip(1));
 		GameObject go = Find(p[1]);
 		if (go == null || !go.active) return "error: " + p[1] + " is not active";
 		go.SendMessage(p[2]);
@@ -119,7 +119,7 @@ public static class Commands
 
 	static IEnumerable<Projectile> Projectiles()
 	{
-		return EngineHost.Objects.Where(g => g && g.active).Select(g => g.GetComponent<Projectile>()).Where(p => p != null);
+		return EngineHost.Objects.Where(g => g.active).Select(g => g.GetComponent<Projectile>()).Where(p => p != null);
 	}
 
 	/// <summary>The object's collider (its own or its first live child's), or null with the error line when there is none or it is off.</summary>
@@ -169,7 +169,7 @@ public static class Commands
 		var groups = new Dictionary<GameObject, List<string>>();
 		var order = new List<GameObject>();
 		foreach (var go in EngineHost.Objects) {
-			if (!go || !Visible(go)) continue;
+			if (!Visible(go)) continue;
 			var label = go.GetComponent<UILabel>();
 			var panel = go.GetComponent<UIPanel>();
 			var slider = go.GetComponent<UISlider>();
@@ -189,7 +189,7 @@ public static class Commands
 			foreach (var l in groups[owner]) sb.AppendLine("  " + l);
 		}
 		foreach (var go in EngineHost.Objects)
-			if (go && Visible(go) && go.GetComponent<GUIText>() != null) sb.AppendLine("text " + go.name + ": " + go.GetComponent<GUIText>().text);
+			if (Visible(go) && go.GetComponent<GUIText>() != null) sb.AppendLine("text " + go.name + ": " + go.GetComponent<GUIText>().text);
 		var office = new List<string>();
 		foreach (var m in UnityEngine.Object.FindObjectsOfType(typeof(MonsterBehaviour)).Cast<MonsterBehaviour>())
 			if (m.state != MonsterState.Seated)

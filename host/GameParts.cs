@@ -81,22 +81,21 @@ public static partial class Scenes
 	}
 
 	/// <summary>A hanging prop (plaque or clock): falls when hit, its PropManager brings a new one.</summary>
-	static GameObject Prop(string name, int points, int bucks)
+	static GameObject Prop(string name, float x, int points, int bucks)
 	{
-		var go = Obj(name, null, "Props", name == "Clock" ? -4 : 4, 2.5f, 24);
+		var go = Obj(name, null, "Props", x, 2.5f, 24);
 		Mesh(go);
 		Box(go, 1, 1, 0.2f);
 		go.AddComponent<AudioSource>().clip = Snd(name + "Hit");
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<HingeJoint>().anchor = V(0, 0.5f, 0);
 		RewardOn(go, points, bucks, false);
-		if (name == "Plaque") go.AddComponent<Plaque>();
 		return go;
 	}
 
 	static Transform Clock()
 	{
-		var go = Prop("Clock", 25, 2);
+		var go = Prop("Clock", -4, 25, 2);
 		var c = go.AddComponent<Clock>();
 		c.hours = Obj("HourHand", go).transform;
 		c.minutes = Obj("MinuteHand", go).transform;
@@ -238,7 +237,7 @@ public static partial class Scenes
 
 	static void BuildChill(GameObject hud, ChillManager c)
 	{
-		var panel = Hidden("ChillPanel", hud);
+		var panel = Obj("ChillPanel", hud);
 		c.panel = panel.AddComponent<UIPanel>();
 		Anim(panel, "chill-show:0.5");
 		c.bar = Widget<UISlider>("ChillBar", panel);

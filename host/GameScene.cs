@@ -97,7 +97,6 @@ public static partial class Scenes
 		var head = Obj("BossHead", boss, "Boss", 0, 2.2f, 0);
 		Box(head, 0.8f, 0.8f, 0.8f);
 		head.AddComponent<Parent>().parent = boss.transform;
-		body.transform.parent = boss.transform;
 		var segway = Obj("Segway", boss);
 		Mesh(segway);
 		Anim(segway, "wheels-one-rev:0.5", "segway-hit-hard:1");
@@ -126,7 +125,9 @@ public static partial class Scenes
 		plant.AddComponent<Rigidbody>().useGravity = false;
 		plant.AddComponent<ResetTransform>();
 		RewardOn(plant, 25, 2, false);
-		var plaquePrefab = Prefab(Prop("Plaque", 25, 2));
+		var plaque = Prop("Plaque", 4, 25, 2);
+		plaque.AddComponent<Plaque>();
+		var plaquePrefab = Prefab(plaque);
 		var clockPrefab = Clock();
 		var sign = Obj("Sign", null, "Props", 0, 4.5f, 22);
 		Mesh(sign);
@@ -407,11 +408,9 @@ public static partial class Scenes
 		quality.depthPassUIPanels = panels.ToArray();
 
 		// Awake order: what an Awake looks up must already be awake.
-		// The chill panel is awake when ChillManager looks for its Animation, then hidden until a round.
-		var chillPanel = chill.panel.gameObject;
-		foreach (var t in chillPanel.GetComponentsInChildren<Transform>(true)) hidden.Remove(t.gameObject);
-		Activate(camera, pull, hud, chillPanel, gm, sling, store, ragemeter);
-		NGUITools.SetActive(chillPanel, false);
+		// The chill panel (under the HUD) is awake when ChillManager looks for its Animation, then hidden until a round.
+		Activate(camera, pull, hud, gm, sling, store, ragemeter);
+		NGUITools.SetActive(chill.panel.gameObject, false);
 		props.plaque = (Transform)UnityEngine.Object.Instantiate(plaquePrefab);
 		props.clock = (Transform)UnityEngine.Object.Instantiate(clockPrefab);
 	}

@@ -19,7 +19,7 @@ public static partial class Scenes
 		EngineHost.Reset();
 		// A fresh start of the app: the plug-ins forget their sessions, records and listeners too.
 		IABAndroid.Reset(); Prime31.FacebookAndroid.Reset(); Prime31.TwitterAndroid.Reset(); P31.FlurryAndroid.Reset();
-		PlayHavenManager.Reset(); PoolManager.Pools.Clear(); GUI.Buttons.Clear();
+		PlayHavenManager.Reset(); PoolManager.Pools.Clear();
 		Commands.Reset();
 		made.Clear();
 		hidden.Clear();
@@ -37,15 +37,12 @@ public static partial class Scenes
 
 	// ---- helpers ----
 
-	/// <summary>A new inactive object; a child of a hidden object is hidden too.</summary>
+	/// <summary>A new inactive object.</summary>
 	public static GameObject Obj(string name, GameObject parent = null, string layer = null, float x = 0, float y = 0, float z = 0)
 	{
 		var go = new GameObject(name);
 		go.active = false;
-		if (parent != null) {
-			go.transform.parent = parent.transform;
-			if (hidden.Contains(parent)) hidden.Add(go);
-		}
+		if (parent != null) go.transform.parent = parent.transform;
 		go.transform.localPosition = new Vector3(x, y, z);
 		if (layer != null) go.layer = LayerMask.NameToLayer(layer);
 		made.Add(go);
@@ -93,9 +90,9 @@ public static partial class Scenes
 		return new AnimationClip { name = name, length = length };
 	}
 
-	public static AudioClip Snd(string name, float length = 1f)
+	public static AudioClip Snd(string name)
 	{
-		return new AudioClip { name = name, length = length };
+		return new AudioClip { name = name, length = 1f };
 	}
 
 	/// <summary>An Animation holding blank clips of the given names (length 0.5 s unless "name:length").</summary>
@@ -114,7 +111,7 @@ public static partial class Scenes
 	/// <summary>Adds a clip object to an Animation under its own name and returns it.</summary>
 	static AnimationClip AddTo(Animation a, AnimationClip clip)
 	{
-		if (a != null && a[clip.name] == null) a.AddClip(clip, clip.name);
+		if (a[clip.name] == null) a.AddClip(clip, clip.name);
 		return clip;
 	}
 
@@ -170,13 +167,13 @@ public static partial class Scenes
 	/// Gives every empty public clip field of a component a named placeholder: AudioClip fields a sound named
 	/// after the field, AudioClip[] fields three sounds, AnimationClip fields a clip added to anim.
 	/// </summary>
-	static void Fill(object c, Animation anim = null, float length = 1f)
+	static void Fill(object c, Animation anim = null)
 	{
 		foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 			if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, Snd(f.Name));
 			else if (f.FieldType == typeof(AudioClip[]) && (f.GetValue(c) == null || ((AudioClip[])f.GetValue(c)).Length == 0))
 				f.SetValue(c, new[] { Snd(f.Name + "1"), Snd(f.Name + "2"), Snd(f.Name + "3") });
-			else if (f.FieldType == typeof(AnimationClip) && f.GetValue(c) == null) f.SetValue(c, AddTo(anim, Clip(f.Name, length)));
+			else if (f.FieldType == typeof(AnimationClip) && f.GetValue(c) == null) f.SetValue(c, AddTo(anim, Clip(f.Name)));
 		}
 	}
 

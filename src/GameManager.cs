@@ -149,7 +149,6 @@ public class GameManager : MonoBehaviour {
 		StatsManager.Instance.gameStats.angerManagermentPoints = score;
 		StatsManager.Instance.gameStats.corpBucks = bucks;
 		StatsManager.Instance.GameCompleted(score, bucks);
-		StatsManager.Instance.Save();
 		StoreManager.Instance.AddBucks(bucks);
 		AwardManager.Instance.ReportEverythingToRankingAndAchievements();
 		BuckManager.Instance.UpdateBucksInScorePanel();

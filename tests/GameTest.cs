@@ -34,6 +34,24 @@ public abstract class GameTest : IDisposable
 	/// <summary>A live scene object's component, by the object's name.</summary>
 	protected static T Get<T>(string name) where T : Component => Commands.Find(name).GetComponent<T>();
 
+	/// <summary>Saves the given ints, then builds the game scene (data a player already had).</summary>
+	protected void BuildWith(params (string key, int value)[] saved)
+	{
+		foreach (var (key, value) in saved) PlayerPrefs.SetInt(Key.Make(key), value);
+		Build();
+	}
+
+	/// <summary>An int the game saved.</summary>
+	protected static int Saved(string key) => PlayerPrefs.GetInt(Key.Make(key));
+
+	/// <summary>A fresh game with the tutorial off, a round started and played for that many seconds.</summary>
+	protected void Play(float seconds)
+	{
+		Build();
+		TutorialOff();
+		Run("click MainMenu PressPlayButton; wait " + seconds.ToString(CultureInfo.InvariantCulture));
+	}
+
 	/// <summary>Turns the first-play tutorial off through the settings panel, as a player would.</summary>
 	protected void TutorialOff() => Run("click UI ShowSettingsPanel; click Settings ToggleTutorial; click UI HideSettingsPanel; wait 1");
 

@@ -10,7 +10,7 @@ public class MenuRulesTests : GameTest
 {
 	static Award AwardNamed(string title) => AwardManager.Instance._awards.Cast<Award>().First(a => a.titleLabel.text == title);
 
-	static int Bucks => PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks"));
+	static int Bucks => Saved("Inv.AvailableBucks");
 
 	[Fact]
 	public void AwardCompletionIsReportedOnceAndKept()
@@ -63,8 +63,7 @@ public class MenuRulesTests : GameTest
 	public void BestFlagsNeedABetterResultAndTimesDropTheHour()
 	{
 		PlayerPrefs.SetInt(Key.Make("Stats.bestScore"), 300);
-		PlayerPrefs.SetInt(Key.Make("Stats.bestTime"), 100);
-		Build();
+		BuildWith(("Stats.bestTime", 100));
 		StatsManager stats = StatsManager.Instance;
 		stats.gameStats.gameTime = 3725;
 		stats.GameCompleted(300, 5);
@@ -151,9 +150,7 @@ public class MenuRulesTests : GameTest
 	[Fact]
 	public void LifetimeBucksCountEachBankedBuckOnceAndAreKept()
 	{
-		Build();
-		TutorialOff();
-		Run("click MainMenu PressPlayButton; wait 10");
+		Play(10);
 		Shot();
 		Run("hit HottieHead; wait 60; click UI PressBackButtonOnUnlockedPanel; click Social PostToTwitter; wait 1");
 		Run("click UI PressCloseScorePanel; wait 1; click MainMenu PressTPSButton; wait 1");

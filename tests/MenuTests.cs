@@ -26,15 +26,13 @@ public class MenuTests : GameTest
 		Assert.Contains("panel ItemStorePanel", screen);
 		Assert.DoesNotContain("panel BucksStorePanel", screen);
 		Assert.DoesNotContain("panel AlertPanel", screen);
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
+		Assert.Equal(0, Saved("Inv.AvailableBucks"));
 	}
 
 	[Fact]
 	public void RoundEndShowsBannersUnlockedAmmoAndAwardsPanel()
 	{
-		Build();
-		TutorialOff();
-		Run("click MainMenu PressPlayButton; wait 31");
+		Play(31);
 		Assert.Contains("BannerTitle: Corp. Intern", Show());
 		Run("wait 2.5");
 		Assert.Contains("BannerTitle: Improvement Required", Show());
@@ -80,8 +78,7 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt(Key.Make("Stats.bestTime"), 3725);
 		PlayerPrefs.SetInt(Key.Make("Stats.totalGamesPlayed"), 7);
 		PlayerPrefs.SetInt(Key.Make("Stats.nerdHits"), 40);
-		PlayerPrefs.SetInt(Key.Make("Stats.bossHits"), 2);
-		Build();
+		BuildWith(("Stats.bossHits", 2));
 		Run("click MainMenu PressTPSButton; wait 1");
 		Assert.Contains("panel StatsPanel\n  Title: Total Stats\n  LifetimeAMPs: 345\n  BestAMPs: Best: 200\n  LifetimeBucks: 00\n  BestBucks: Best: 00\n"
 			+ "  TimePlayed: 1h 2m 5s\n  BestTime: Best: 2m 5s\n  GamesPlayed: 07\n  MonsterHits: 42", Show());
@@ -108,20 +105,19 @@ public class MenuTests : GameTest
 	public void SettingsToggleTutorialAndResetAllData()
 	{
 		PlayerPrefs.SetInt(Key.Make("Inv.AvailableBucks"), 3000);
-		PlayerPrefs.SetInt(Key.Make("Stats.totalGamesPlayed"), 4);
-		Build();
+		BuildWith(("Stats.totalGamesPlayed", 4));
 		Run("click UI ShowSettingsPanel; wait 1");
 		Assert.Contains("TutorialOn: (checked)", Show());
 		Run("click Settings ToggleTutorial");
 		Assert.DoesNotContain("TutorialOn", Show());
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Pref.TutorialPlayOnNextGame")));
+		Assert.Equal(0, Saved("Pref.TutorialPlayOnNextGame"));
 		Run("click UI PressResetButton; wait 1");
 		Assert.Contains("panel WarningPanel", Show());
 		Run("click UI PressWarningNukeButton; wait 1");
 		string screen = Show();
 		Assert.DoesNotContain("panel WarningPanel", screen);
 		Assert.Contains("TutorialOn: (checked)", screen);
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
+		Assert.Equal(0, Saved("Inv.AvailableBucks"));
 		Assert.Equal(0, StatsManager.Instance.GamesPlayed());
 		Assert.True(TutorialManager.Instance.playOnNextGame);
 		Run("click UI HideSettingsPanel; wait 1");
@@ -146,7 +142,7 @@ public class MenuTests : GameTest
 		screen = Show();
 		Assert.Contains("SocialReward: Cha / Ching!", screen);
 		Assert.Single(Facebook.Requests);
-		Assert.Equal(300, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
+		Assert.Equal(300, Saved("Inv.AvailableBucks"));
 		Assert.Contains("Award_Completed: Social Monster", FlurryAndroid.Events);
 	}
 
@@ -157,7 +153,7 @@ public class MenuTests : GameTest
 		Run("click MainMenu PressStoreButton; wait 1; click UI PressMoreBucksButton; wait 1; click Store RateCorpMonsters; wait 3; click Store LikeCorpMonsters; wait 3");
 		Assert.Contains("panel BucksStorePanel\n  Title: Bucks Store\n  BucksHeading: Corp. Bucks\n  Bucks: 500", Show());
 		Assert.Equal(new[] { "market://details?id=com.example.game", "https://example.com/game/page" }, Application.OpenedURLs);
-		Assert.Equal(500, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
+		Assert.Equal(500, Saved("Inv.AvailableBucks"));
 		Assert.Contains("Rate_App", FlurryAndroid.Events);
 		Assert.Contains("Facebook_Like", FlurryAndroid.Events);
 	}

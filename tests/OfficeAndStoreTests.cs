@@ -5,18 +5,10 @@ using Xunit;
 
 public class OfficeAndStoreTests : GameTest
 {
-	void Play(int bucks = 0)
-	{
-		if (bucks > 0) PlayerPrefs.SetInt(Key.Make("Inv.AvailableBucks"), bucks);
-		Build();
-		TutorialOff();
-	}
-
 	[Fact]
 	public void BossHitSlowsTimeFollowsTheShotAndPays()
 	{
-		Play();
-		Run("click MainMenu PressPlayButton; wait 20");
+		Play(20);
 		Assert.Contains("Boss on a coffee run", Show());
 		Shot(0, -0.12f);
 		Assert.True(CameraManager.Instance.following);
@@ -34,7 +26,8 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void AMonsterAndTheBossInOneShotMakeADoubleHit()
 	{
-		Play();
+		Build();
+		TutorialOff();
 		Run("click MainMenu PressPlayButton");
 		MonsterBehaviour monster = null;
 		for (int i = 0; i < 120 && monster == null; i++) {
@@ -50,8 +43,7 @@ public class OfficeAndStoreTests : GameTest
 	public void ASlowMotionPowerUpKeepsItsSpeedThroughAPauseAfterTheBossSlowMotion()
 	{
 		PlayerPrefs.SetInt(Key.Make("Inv.SlowMotion"), 2);
-		Play();
-		Run("click MainMenu PressPlayButton; wait 2");
+		Play(2);
 		var slow = SlowMotionManager.Instance;
 		slow.StartSlowMotion(SlowMotionType.PowerUp);
 		slow.StartSlowMotion(SlowMotionType.Boss);
@@ -67,8 +59,7 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void TankieReactsLeaksAndCries()
 	{
-		Play();
-		Run("click MainMenu PressPlayButton; wait 3");
+		Play(3);
 		Shot(0.8f, 0);
 		Run("hit TankieBody; wait 0.1");
 		string body = Show();
@@ -92,8 +83,7 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void PropsPayFallAndComeBack()
 	{
-		Play();
-		Run("click MainMenu PressPlayButton; wait 3");
+		Play(3);
 		Shot(-0.5f, -0.2f);
 		Run("hit Plant; hit Plant Floor");
 		int afterPlant = ScoreManager.Instance.Score;
@@ -125,8 +115,7 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void FullRageCountsDownToTheScorePanel()
 	{
-		Play();
-		Run("click MainMenu PressPlayButton; wait 27");
+		Play(27);
 		string counting = Show();
 		Assert.Contains("Countdown: ", counting);
 		Assert.DoesNotContain("ScorePanel", counting);
@@ -142,23 +131,24 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void ChillTabletLowersRageAndIsUsedUp()
 	{
-		Play(3000);
+		BuildWith(("Inv.AvailableBucks", 3000));
+		TutorialOff();
 		Run("click MainMenu PressStoreButton; wait 1; click Store BuyChillTablet");
-		Assert.Equal(1, PlayerPrefs.GetInt(Key.Make("Inv.ChillTablet")));
+		Assert.Equal(1, Saved("Inv.ChillTablet"));
 		Run("click UI PressStoreBackButton; wait 1; click MainMenu PressPlayButton; wait 12");
 		Assert.Contains("ChillBar: 100%", Show());
 		float rage = RageManager.Instance.Rage;
 		Run("click GameManager ActivateNextChill; wait 1");
 		Assert.True(RageManager.Instance.Rage < rage - 0.15f);
 		Assert.DoesNotContain("ChillBar: 100%", Show());
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.ChillTablet")));
+		Assert.Equal(0, Saved("Inv.ChillTablet"));
 	}
 
 	[Fact]
 	public void PauseResumeStartOverAndBackToWork()
 	{
-		Play();
-		Run("click MainMenu PressPlayButton; wait 5; click UI PressPauseButton; wait 1");
+		Play(5);
+		Run("click UI PressPauseButton; wait 1");
 		float frozen = Time.time;
 		Assert.Contains("panel PausePanel", Show());
 		Run("wait 1");
@@ -179,8 +169,7 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void ScorePanelLeadsToAwardsStoreAndAnotherRound()
 	{
-		Play();
-		Run("click MainMenu PressPlayButton; wait 60");
+		Play(60);
 		Assert.Contains("AwardName: Corp. Intern", Show());
 		Run("click GameManager NextAward");
 		Assert.Contains("AwardName: Improvement Required", Show());
@@ -199,7 +188,8 @@ public class OfficeAndStoreTests : GameTest
 	[Fact]
 	public void ItemStoreSellsUpgradesAmmoAndAsksForMoreBucks()
 	{
-		Play(3000);
+		BuildWith(("Inv.AvailableBucks", 3000));
+		TutorialOff();
 		Run("click MainMenu PressStoreButton; wait 1");
 		Assert.Contains("Bucks: 3000", Show());
 		Run("click Store UpgradeTriplePoints; click Store UpgradeSlowMotion; click Store UpgradeTripleBucks; click Store BuyChillTablet; wait 1");
@@ -213,9 +203,9 @@ public class OfficeAndStoreTests : GameTest
 		Assert.DoesNotContain("MoreBucksPanel", s);
 		Assert.Contains("Bucks: 1750", s);
 		Assert.Contains("Owned: (owned)", s);
-		Assert.Equal(1, PlayerPrefs.GetInt(Key.Make("Inv.Cupcake")));
-		Assert.Equal(1, PlayerPrefs.GetInt(Key.Make("Inv.TriplePoints")));
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.ChillTablet")));
+		Assert.Equal(1, Saved("Inv.Cupcake"));
+		Assert.Equal(1, Saved("Inv.TriplePoints"));
+		Assert.Equal(0, Saved("Inv.ChillTablet"));
 		Run("click UI PressStoreBackButton; wait 1");
 		Assert.Contains("[Play] -> click MainMenu PressPlayButton", Show());
 	}

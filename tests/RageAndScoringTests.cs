@@ -7,14 +7,11 @@ using Xunit;
 public class RageAndScoringTests : GameTest
 {
 	static RageManager Rage => RageManager.Instance;
-	static Transform Monster(string name) => Commands.Find(name).transform;
 
 	// A round just started (before any monster stands), its rage pushed to full by four decoy hits.
 	void FullRage()
 	{
-		Build();
-		TutorialOff();
-		Run("click MainMenu PressPlayButton; wait 1.2");
+		Play(1.2f);
 		for (int i = 0; i < 4; i++) Rage.HitDecoy();
 		Assert.Equal(1, Rage.Rage);
 		Assert.Contains("Countdown: 3.0", Show());
@@ -25,20 +22,20 @@ public class RageAndScoringTests : GameTest
 	{
 		Build();
 		Rage.Begin();
-		Rage.AddOffender(Monster("Hottie"));
-		Rage.AddOffender(Monster("Hottie"));
+		Rage.AddOffender(Get<Transform>("Hottie"));
+		Rage.AddOffender(Get<Transform>("Hottie"));
 		EngineHost.Run(4);
 		Assert.Equal(0.12f, Rage.Rage, 4);
 
 		// A harder wave raises the cap by a tenth of the base cap.
 		Rage.IncreaseRageRate();
-		Rage.AddOffender(Monster("Nerd"));
+		Rage.AddOffender(Get<Transform>("Nerd"));
 		EngineHost.Run(4);
 		Assert.Equal(0.264f, Rage.Rage, 4);
 
 		// Hitting an offender takes back exactly the rage it caused; a miss takes back nothing.
-		Rage.RemoveOffender(Monster("Hottie"), true);
-		Rage.RemoveOffender(Monster("Nerd"), false);
+		Rage.RemoveOffender(Get<Transform>("Hottie"), true);
+		Rage.RemoveOffender(Get<Transform>("Nerd"), false);
 		Assert.Equal(0.132f, Rage.Rage, 4);
 	}
 
@@ -86,7 +83,7 @@ public class RageAndScoringTests : GameTest
 		Build();
 		Rage.Begin();
 		Rage.SetRageImmune(true);
-		Rage.AddOffender(Monster("Hottie"));
+		Rage.AddOffender(Get<Transform>("Hottie"));
 		Rage.HitDecoy();
 		EngineHost.Run(2);
 		Assert.Equal(0, Rage.Rage);
@@ -104,12 +101,12 @@ public class RageAndScoringTests : GameTest
 		var bucks = BuckManager.Instance;
 		var triplePoints = new ArrayList { PowerUpType.TriplePoints };
 		var tripleBucks = new ArrayList { PowerUpType.TripleBucks };
-		Transform hottie = Monster("Hottie"), plant = Monster("Plant");
+		Transform hottie = Get<Transform>("Hottie"), plant = Get<Transform>("Plant");
 
 		Assert.Equal(100, score.AddScore(hottie, false, null, 0));
 		Assert.Equal(500, score.AddScore(hottie, true, null, 0));
 		Assert.Equal(1500, score.AddScore(hottie, true, triplePoints, 0));
-		Assert.Equal(100, score.AddScore(Monster("HottieHead"), false, tripleBucks, 0));
+		Assert.Equal(100, score.AddScore(Get<Transform>("HottieHead"), false, tripleBucks, 0));
 		Assert.Equal(75, score.AddScore(plant, true, triplePoints, 0));
 		Assert.Equal(2275, score.Score);
 
@@ -131,12 +128,11 @@ public class RageAndScoringTests : GameTest
 	{
 		Build();
 		Assert.Equal(PowerUpType.None, PowerUpManager.Instance.GetRandomPowerUp());
-		Assert.False(PowerUpManager.Instance.CriticalHit(Monster("Hottie")));
+		Assert.False(PowerUpManager.Instance.CriticalHit(Get<Transform>("Hottie")));
 
 		PlayerPrefs.SetInt(Key.Make("Inv.TriplePoints"), 2);
 		PlayerPrefs.SetInt(Key.Make("Inv.SlowMotion"), 5);
-		PlayerPrefs.SetInt(Key.Make("Inv.OfficeVault"), 1);
-		Build();
+		BuildWith(("Inv.OfficeVault", 1));
 		var p = PowerUpManager.Instance;
 		Assert.Equal(15, p.triplePoints.Duration());
 		Assert.Equal(0, p.tripleBucks.Duration());

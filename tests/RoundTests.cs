@@ -6,13 +6,6 @@ using Xunit;
 
 public class RoundTests : GameTest
 {
-	void Play(float seconds)
-	{
-		Build();
-		TutorialOff();
-		Run("click MainMenu PressPlayButton; wait " + seconds);
-	}
-
 	[Fact]
 	public void StartShowsTheMainMenu()
 	{
@@ -68,7 +61,7 @@ public class RoundTests : GameTest
 		Assert.Contains("[GameManager]: Starting the round", EngineHost.Log);
 		Assert.DoesNotContain("TutorialText", Show());
 		Assert.True(ScoreManager.Instance.Score < 100);
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Pref.TutorialPlayOnNextGame")));
+		Assert.Equal(0, Saved("Pref.TutorialPlayOnNextGame"));
 	}
 
 	[Fact]
@@ -174,7 +167,7 @@ public class RoundTests : GameTest
 		Build();
 		Assert.Equal("error: no button on screen sends Store AddBucks 100000", Run("click Store AddBucks 100000"));
 		Assert.StartsWith("error", Run("click UI PressPauseButton"));
-		Assert.Equal(0, PlayerPrefs.GetInt(Key.Make("Inv.AvailableBucks")));
+		Assert.Equal(0, Saved("Inv.AvailableBucks"));
 		Assert.False(GameManager.Instance.IsPaused);
 
 		TutorialOff();
@@ -194,8 +187,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void PowerUpsTriplePointsAndBucksSlowTimeAndFillTheVault()
 	{
-		PlayerPrefs.SetInt(Key.Make("Inv.AvailableBucks"), 3000);
-		Build();
+		BuildWith(("Inv.AvailableBucks", 3000));
 		TutorialOff();
 		Run("click MainMenu PressStoreButton; wait 1; click Store UpgradeTriplePoints; click Store UpgradeTripleBucks; click Store UpgradeSlowMotion; click Store UpgradeOfficeVault");
 		Run("click UI PressStoreBackButton; wait 1; click MainMenu PressPlayButton; wait 25");

@@ -8,14 +8,6 @@ public class StoreRulesTests : GameTest
 {
 	static StoreManager Store => StoreManager.Instance;
 
-	void BuildWith(params (string key, int value)[] saved)
-	{
-		foreach (var (key, value) in saved) PlayerPrefs.SetInt(Key.Make(key), value);
-		Build();
-	}
-
-	static int Saved(string key) => PlayerPrefs.GetInt(Key.Make(key));
-
 	[Fact]
 	public void UpgradePricesRiseByLevelUntilFullyLoaded()
 	{

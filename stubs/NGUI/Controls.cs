@@ -10,13 +10,6 @@ public static class NGUITools
 	{
 		if (go) go.SetActiveRecursively(state);
 	}
-
-	internal static List<Transform> Children(Transform t)
-	{
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < t.childCount; i++) list.Add(t.GetChild(i));
-		return list;
-	}
 }
 
 // The UI camera turns touches into messages to the touched object; the host sets the last raycast hit.
@@ -47,26 +40,12 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-// Draws the widgets below it; Refresh gathers them again (the active, enabled ones).
+// Draws the widgets below it; Refresh has nothing to redo, as nothing is drawn.
 public class UIPanel : MonoBehaviour
 {
 	public bool depthPass;
-	public List<UIWidget> widgets = new List<UIWidget>();
 
-	public void Refresh()
-	{
-		widgets.Clear();
-		Gather(transform);
-	}
-
-	void Gather(Transform t)
-	{
-		if (!t.gameObject.active) return;
-		UIWidget w = t.GetComponent<UIWidget>();
-		if (w && w.enabled) widgets.Add(w);
-		foreach (Transform c in NGUITools.Children(t))
-			if (!c.GetComponent<UIPanel>()) Gather(c);
-	}
+	public void Refresh() { }
 }
 
 // Lays its children out in rows of maxPerLine (0: one row), cellWidth apart, rows cellHeight downwards.
@@ -80,7 +59,7 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		List<Transform> list = NGUITools.Children(transform);
+		List<Transform> list = new List<Transform>(transform.children);
 		if (hideInactive) list.RemoveAll(c => !c.gameObject.active);
 		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		for (int i = 0; i < list.Count; i++)

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public bool enabled;
 		internal bool fresh;   // just started at its first frame: events at the start time fire too
 		public float length => clip != null ? clip.length : 0;
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 		internal AnimationState Copy() => (AnimationState)MemberwiseClone();
 	}
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 		// Settable by the host and tests.
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static readonly List<string> OpenedURLs = new List<string>();
-		public static readonly List<string> Screenshots = new List<string>();
 
 		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("[Application]: OpenURL " + url); }
 
@@ -25,12 +24,11 @@ namespace UnityEngine
 			string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, new byte[0]);
-			Screenshots.Add(path);
 		}
 
 		internal static void Reset()
 		{
-			OpenedURLs.Clear(); Screenshots.Clear();
+			OpenedURLs.Clear();
 			targetFrameRate = -1; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): AudioSource and AudioClip. Nothing is heard:
-// every clip started is recorded in AudioSource.Played, and a source plays for its clip's length.
+// every clip started is recorded in AudioSource.Played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,19 +17,15 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop, playOnAwake = true;
-		float _until = -1;   // real time the current sound ends; -1 when stopped
 
-		public bool isPlaying => _until >= 0 && (loop || Time.realtimeSinceStartup < _until);
-
-		public void Play() { if (clip == null) return; Record(clip); _until = Time.realtimeSinceStartup + clip.length; }
+		public void Play() { if (clip == null) return; Record(clip); }
 		public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
 		public void PlayOneShot(AudioClip c, float volumeScale)
 		{
 			if (c == null) return;
 			Record(c);
-			_until = System.Math.Max(_until, Time.realtimeSinceStartup + c.length);
 		}
-		public void Stop() { _until = -1; }
+		public void Stop() { }
 
 		static void Record(AudioClip c) => Played.Add(c.name);
 

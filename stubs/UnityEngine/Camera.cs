@@ -3,10 +3,9 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, depth;
-		float _aspect = -1;
-		// Screen width over height, unless set.
-		public float aspect { get { return _aspect > 0 ? _aspect : (float)Screen.width / Screen.height; } set { _aspect = value; } }
+		public float fieldOfView = 60;
+		// Screen width over height.
+		public float aspect => (float)Screen.width / Screen.height;
 
 		// The camera on the active object tagged "MainCamera", else the first running camera.
 		public static Camera main
@@ -14,10 +13,10 @@ namespace UnityEngine
 			get
 			{
 				Camera first = null;
-				foreach (Object o in FindSceneObjectsOfType(typeof(Camera)))
+				// FindSceneObjectsOfType gives only live cameras on active objects.
+				foreach (Camera c in FindSceneObjectsOfType(typeof(Camera)))
 				{
-					Camera c = o as Camera;
-					if (c == null || !c.enabled || !c.gameObject.active) continue;
+					if (!c.enabled) continue;
 					if (c.gameObject.tag == "MainCamera") return c;
 					if (first == null) first = c;
 				}

@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine): Component and Behaviour (ownership, shortcuts, enabled state).
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -37,16 +35,11 @@ namespace UnityEngine
 		}
 
 		// ---- forwards to the GameObject ----
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-		public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
-		public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
 		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component => go.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 
 		// ---- old shortcuts ----
 		public Renderer renderer => go.renderer;

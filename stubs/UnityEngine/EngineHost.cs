@@ -149,7 +149,7 @@ namespace UnityEngine
 		static void Each(string message)
 		{
 			foreach (var c in Running())
-				if (c is MonoBehaviour && c.started && c.Running && Find(c.GetType(), message, 0) != null) Call(c, message);
+				if (c.started && c.Running) Call(c, message);
 		}
 
 		internal static void ScheduleDestroy(Object obj, float due)

@@ -74,8 +74,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent(req) == null) AddComponent(req);
+				if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			if (type == typeof(Transform)) return _transform;
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
@@ -128,13 +127,11 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName) => SendMessage(methodName, null);
+		public void SendMessage(string methodName, object value)
 		{
 			bool received = Running && EngineHost.Deliver(this, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver && Running)
+			if (!received && Running)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => timers.Add(new Timer { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() { foreach (var t in timers) if (t.owner == (object)this) t.dead = true; timers.RemoveAll(t => t.dead); }
 		public void CancelInvoke(string methodName) { foreach (var t in timers) if (t.owner == (object)this && t.method == methodName) t.dead = true; timers.RemoveAll(t => t.dead); }
-		public bool IsInvoking() => timers.Exists(t => t.owner == (object)this && !t.dead);
-		public bool IsInvoking(string methodName) => timers.Exists(t => t.owner == (object)this && t.method == methodName && !t.dead);
 
 		// Runs due timers in scaled time; they go on while the object is inactive, and end with it.
 		internal static void RunTimers()

@@ -29,11 +29,9 @@ namespace UnityEngine
 		}
 		internal static IEnumerable<Collider> AllColliders()
 		{
-			foreach (Object o in Object.FindSceneObjectsOfType(typeof(Collider)))
-			{
-				Collider c = o as Collider;
-				if (c != null && c.enabled && c.gameObject.active) yield return c;
-			}
+			// FindSceneObjectsOfType gives only live colliders on active objects.
+			foreach (Collider c in Object.FindSceneObjectsOfType(typeof(Collider)))
+				if (c.enabled) yield return c;
 		}
 
 		static bool HitBox(Bounds b, Vector3 o, Vector3 d, out float tEnter, out Vector3 normal)
@@ -82,8 +80,6 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
 	public struct ContactPoint

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): PlayerPrefs, kept in memory and in a text file
 // (PlayerPrefs.txt under Application.persistentDataPath, one "type<TAB>key<TAB>value" a line).
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -10,45 +9,32 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> _values;
-		static Dictionary<string, object> Values { get { if (_values == null) Load(); return _values; } }
+		static Dictionary<string, int> _values;
+		static Dictionary<string, int> Values { get { if (_values == null) Load(); return _values; } }
 		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out int i) ? i : defaultValue;
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
-		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()
 		{
 			var sb = new StringBuilder();
 			foreach (var kv in Values)
-			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string val = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-				sb.Append(type).Append('\t').Append(Esc(kv.Key)).Append('\t').Append(Esc(val)).Append('\n');
-			}
+				sb.Append('i').Append('\t').Append(Esc(kv.Key)).Append('\t').Append(kv.Value.ToString(CultureInfo.InvariantCulture)).Append('\n');
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, sb.ToString());
 		}
 
 		internal static void Load()
 		{
-			_values = new Dictionary<string, object>();
+			_values = new Dictionary<string, int>();
 			if (!File.Exists(FilePath)) return;
 			foreach (var line in File.ReadAllLines(FilePath))
 			{
 				var p = line.Split('\t');
 				if (p.Length != 3) continue;
-				string key = Unesc(p[1]), val = Unesc(p[2]);
-				if (p[0] == "i" && int.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) _values[key] = i;
-				else if (p[0] == "f" && float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) _values[key] = f;
-				else if (p[0] == "s") _values[key] = val;
+				if (p[0] == "i" && int.TryParse(Unesc(p[2]), NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) _values[Unesc(p[1])] = i;
 			}
 		}
 

@@ -4,10 +4,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		static int _seed;
-		public static int seed { get { return _seed; } set { InitState(value); } }
-		public static void InitState(int s) { _seed = s; rng = new System.Random(s); }
-		public static float value => (float)rng.NextDouble();
+		public static void InitState(int s) { rng = new System.Random(s); }
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		// Integer form: max exclusive, min returned when max <= min.
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);

@@ -82,20 +82,17 @@ namespace UnityEngine
 	{
 		public float duration = 5, emissionRate = 10, startLifetime = 5, time;
 		public bool loop = true, playOnAwake = true;
-		bool _playing, _paused, _woke;
+		bool _playing, _woke;
 		float _toEmit;
 		readonly List<float> _ages = new List<float>();
-		public bool isPlaying => _playing && !_paused;
 		public int particleCount => _ages.Count;
-		public void Play() { if (!_playing) time = 0; _playing = true; _paused = false; }
-		public void Stop() { _playing = false; _paused = false; }
-		public void Pause() { _paused = true; }
+		public void Play() { if (!_playing) time = 0; _playing = true; }
+		public void Stop() { _playing = false; }
 		public void Clear() { _ages.Clear(); }
 		public void Emit(int count) { for (int i = 0; i < count; i++) _ages.Add(0); }
 		internal override void EngineFrame()
 		{
 			if (!_woke) { _woke = true; if (playOnAwake && !_playing) Play(); }
-			if (_paused) return;
 			float dt = Time.deltaTime;
 			for (int i = _ages.Count - 1; i >= 0; i--) if ((_ages[i] += dt) >= startLifetime) _ages.RemoveAt(i);
 			if (!_playing) return;
@@ -113,7 +110,6 @@ namespace UnityEngine
 		public float minEnergy = 3, maxEnergy = 3, minEmission = 50, maxEmission = 50;
 		float _toEmit;
 		readonly List<float> _left = new List<float>();
-		public int particleCount => _left.Count;
 		public void Emit() => Emit((int)System.Math.Round(Random.Range(minEmission, maxEmission)));
 		public void Emit(int count) { for (int i = 0; i < count; i++) _left.Add(Random.Range(minEnergy, maxEnergy)); }
 		internal override void EngineFrame()
