@@ -28,8 +28,8 @@ public class BuckManager : MonoBehaviour {
 	void Awake() {
 		
 		_instance = this;
-		// Awake runs once per component, so the total is zeroed at load and any pending Invoke on
-		// this component is cancelled.
+		// Awake runs once per component, so the total is zeroed at load and any pending Invoke or
+		// display update on this component is cancelled.
 		Instance.Reset();
 		
 	}
@@ -58,9 +58,9 @@ public class BuckManager : MonoBehaviour {
 			
 		}
 		_bucks += numbucks;
-		// The HUD is given the total as it stood at this call, after the delay, so a later call
-		// with a shorter delay can be overwritten by an older, smaller total.
-		StartCoroutine(UpdateBucksDisplay(_bucks, delay));
+		// The HUD is given the total as it stands after the delay, so a later call with a shorter
+		// delay is never overwritten by an older, smaller total.
+		StartCoroutine(UpdateBucksDisplay(delay));
 		AwardManager.Instance.CheckForChaChing(_bucks);
 		
 		return numbucks;
@@ -95,6 +95,7 @@ public class BuckManager : MonoBehaviour {
 	public void Reset() {
 		
 		CancelInvoke();
+		StopAllCoroutines();
 		_bucks = 0;
 		
 	}
@@ -126,10 +127,10 @@ public class BuckManager : MonoBehaviour {
 		
 	}
 	
-	IEnumerator UpdateBucksDisplay(int bucks, float delay) {
+	IEnumerator UpdateBucksDisplay(float delay) {
 		
 		yield return new WaitForSeconds(delay);
-		HUDManager.Instance.UpdateBucks(bucks, true, true);
+		HUDManager.Instance.UpdateBucks(_bucks, true, true);
 		
 	}
 	

@@ -86,8 +86,8 @@ public class MonsterBehaviour : MonoBehaviour {
 		CancelInvoke( "PlayEvilLaugh" );
 		
 		Lower();
-		Invoke( "ClaimAvailable", _animation.lower.length );
-		Invoke( "PlayIdle", _animation.lower.length );
+		Invoke( "ClaimAvailable", _animation.decoyDown.length );
+		Invoke( "PlayIdle", _animation.decoyDown.length );
 	}
 	
 	public void HandleDecoyHit( Collision col )
@@ -312,9 +312,9 @@ public class MonsterBehaviour : MonoBehaviour {
 		_wasHit = true;
 		_active = false;
 		Lower();
-		Invoke( "PlayEvilLaugh", _animation.lower.length );
-		// Release comes at 80% of lower plus laugh: 1 + 2 seconds gives 2.4.
-		Invoke( "ClaimAvailable", (_animation.lower.length+_animation.evilLaugh.length)*0.8f );
+		Invoke( "PlayEvilLaugh", _animation.decoyDown.length );
+		// Release comes at 80% of decoy-down plus laugh: 1 + 2 seconds gives 2.4.
+		Invoke( "ClaimAvailable", (_animation.decoyDown.length+_animation.evilLaugh.length)*0.8f );
 		
 		state = MonsterState.HitDecoy;
 		

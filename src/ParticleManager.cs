@@ -153,7 +153,7 @@ public class ParticleManager : MonoBehaviour
         ParticleSystem particles = PoolManager.Pools["Particle"].Spawn(prefab, parent.position + prefab.transform.position, prefab.transform.rotation);
               
         // Spreads the coins over about 0.2 seconds; for example 5 coins wait 0.04 s between each.
-        // A quantity of 0 divides by zero and the final Emit still sends one coin.
+        // A quantity of 0 divides by zero, but then no coin is sent.
         float wait =  0.2F / (float)quantity;
         
         // Emits quantity-1 coins with waits, then the last one below without a trailing wait.
@@ -166,7 +166,7 @@ public class ParticleManager : MonoBehaviour
             yield return new WaitForSeconds(wait);
         }
         
-        particles.Emit(1);
+        if(quantity > 0) particles.Emit(1);
     }
     
     // -------------------------------------------------------

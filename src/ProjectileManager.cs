@@ -284,8 +284,9 @@ public class ProjectileManager : MonoBehaviour
     public void ResetToDefaults()
     {
         // Clearing empties the pool, so the apple is added back straight after so the pool is
-        // never left empty.
+        // never left empty, and the deal starts again from its front.
         _availableProjectiles.Clear();
+        _index = 0;
 
         unlockableKnifeblock.unlocked = false;
         unlockableMug.unlocked        = false;
@@ -360,10 +361,9 @@ public class ProjectileManager : MonoBehaviour
         Transform temp;
         for(int _i = _availableProjectiles.Count-1; _i > 0; _i--)
         {
-            // The upper bound _i is excluded, so an element never stays in its own slot (Sattolo's
-            // variant, which yields a single cycle rather than a uniform shuffle); Reset calls
-            // this twice.
-            j = Random.Range(0, _i);
+            // Integer Random.Range excludes its max, so +1 lets an element stay in its own slot
+            // (a uniform Fisher-Yates shuffle); Reset calls this twice.
+            j = Random.Range(0, _i + 1);
             temp = (Transform)_availableProjectiles[_i];
             _availableProjectiles[_i] = _availableProjectiles[j];
             _availableProjectiles[j] = temp;

@@ -62,6 +62,8 @@ public class Reward : MonoBehaviour {
             showTarget.parent = null;
 
             yield return new WaitForSeconds(delay);
+            // A pending reset from the last hide would zero this total and reattach the label.
+            CancelInvoke("ResetPoints");
 
             // The first award of a run plays the show clip, and a fading hide clip is restarted as
             // show. Otherwise only the total changes.

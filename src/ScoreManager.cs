@@ -134,9 +134,9 @@ public class ScoreManager : MonoBehaviour
         
         _score += score; // update the cumulative score regardless of delay.
 
-        // Sends the total as it is now, so a late update can show a lower score than an earlier
-        // one.
-        StartCoroutine(AddScoreWithDelay(_score, delay)); // update the HUD with delay
+        // The HUD shows the total as it stands after the delay, so it never goes back to an older
+        // score.
+        StartCoroutine(AddScoreWithDelay(delay)); // update the HUD with delay
         
         return score;
     }
@@ -204,10 +204,10 @@ public class ScoreManager : MonoBehaviour
     
     #region Private Methods
     
-    IEnumerator AddScoreWithDelay(int points, float delay)
+    IEnumerator AddScoreWithDelay(float delay)
     {
         yield return new WaitForSeconds(delay);
-        HUDManager.Instance.UpdateScore(points, true, true);
+        HUDManager.Instance.UpdateScore(_score, true, true);
     }
 
     private void StartAnimatingScore()

@@ -66,10 +66,11 @@ public class ShuffleBag
         var tmpValue = default(bool);
         var indexOfSwap = 0;
 
-        // Walks the array from the end, swapping each slot with a random earlier one.
+        // Walks the array from the end, swapping each slot with a random one up to it (itself
+        // included, since integer Random.Range excludes its max).
         for (var srcIndex = _bag.Length - 1; srcIndex > 0; --srcIndex)
         {
-            indexOfSwap = Random.Range(0,srcIndex);
+            indexOfSwap = Random.Range(0,srcIndex + 1);
             tmpValue = _bag[srcIndex];
             _bag[srcIndex] = _bag[indexOfSwap];
             _bag[indexOfSwap] = tmpValue;
@@ -77,7 +78,7 @@ public class ShuffleBag
 
         for (var srcIndex = _bag.Length - 1; srcIndex > 0; --srcIndex)
         {
-            indexOfSwap = Random.Range(0, srcIndex);
+            indexOfSwap = Random.Range(0, srcIndex + 1);
             tmpValue = _bag[srcIndex];
             _bag[srcIndex] = _bag[indexOfSwap];
             _bag[indexOfSwap] = tmpValue;

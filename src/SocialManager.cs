@@ -379,10 +379,12 @@ public class SocialManager : MonoBehaviour {
 	void AddReward (Animation reward) {
 		//Check Which Reward It Is
 		if (reward == facebookReward) {
+			if (_facebookedThisGame) return;
 			_facebookedThisGame = true;
 			facebookRewardLabel.text = "+"+RewardForPosting;
 			this.UpdateFacebookButton();
 		} else if (reward == twitterReward) {
+			if (_tweetedThisGame) return;
 			_tweetedThisGame = true;
 			twitterRewardLabel.text = "+"+RewardForPosting;
 			this.UpdateTwitterButton();

@@ -368,16 +368,16 @@ public class StatsManager : MonoBehaviour{
 	}
 	
 	public void UpdateUI(){
-		// The "0,0" format inserts the current culture's group separator, for example 12345 gives
-		// "12,345".
-		scoreLabel.text = (lifeStats.angerManagermentPoints).ToString("0,0");
-		bestScoreLabel.text = "Best: " + (lifeStats.bestScore).ToString("0,0");
-		bucksLabel.text = (lifeStats.corpBucks).ToString("0,0");
-		bestBucksLabel.text = "Best: " + (lifeStats.bestBucks).ToString("0,0");
+		// The "#,0" format inserts the current culture's group separator, for example 12345 gives
+		// "12,345", and 0 gives "0".
+		scoreLabel.text = (lifeStats.angerManagermentPoints).ToString("#,0");
+		bestScoreLabel.text = "Best: " + (lifeStats.bestScore).ToString("#,0");
+		bucksLabel.text = (lifeStats.corpBucks).ToString("#,0");
+		bestBucksLabel.text = "Best: " + (lifeStats.bestBucks).ToString("#,0");
 		timePlayedLabel.text = FormatTime(lifeStats.totalTimePlayed, true, true, true);
 		bestTimeLabel.text = "Best: " + FormatTime(lifeStats.bestTime, false, true, true);
-		gamesPlayedLabel.text = (lifeStats.totalGamesPlayed).ToString("0,0");
-		monsterHitsLabel.text = (lifeStats.MonsterHits() + lifeStats.bossHits).ToString("0,0");
+		gamesPlayedLabel.text = (lifeStats.totalGamesPlayed).ToString("#,0");
+		monsterHitsLabel.text = (lifeStats.MonsterHits() + lifeStats.bossHits).ToString("#,0");
 	}
 
 	/// <summary>

@@ -67,52 +67,53 @@ public class TankieAnimations : MonoBehaviour {
 	float PlayBored() {
 		PlayAnimation(bored);
 		PlaySound(sfxBored);
-		return bored.length;
+		return bored ? bored.length : 0f;
 	}
 	float PlayCry() {
 		PlayAnimation(cry);
 		PlaySound(sfxCry);
-		return cry.length;
+		return cry ? cry.length : 0f;
 	}
 
 	float PlayHitAngry() {
 		PlayAnimation(hitAngry);
 		PlaySound(sfxHitAngry);
-		return hitAngry.length;
+		return hitAngry ? hitAngry.length : 0f;
 	}
 
 	float PlayHitAngryJump() {
 		PlayAnimation(hitAngryJump);
 		PlaySound(sfxHitAngryJump);
-		return hitAngryJump.length;
+		return hitAngryJump ? hitAngryJump.length : 0f;
 	}
 
 	float PlayHitConfused() {
 		PlayAnimation(hitConfused);
 		PlaySound(sfxHitConfused);
-		return hitConfused.length;
+		return hitConfused ? hitConfused.length : 0f;
 	}
 
 	float PlayHitShake() {
 		PlayAnimation(hitShake);
 		PlaySound(sfxHitShake);
-		return hitShake.length;
+		return hitShake ? hitShake.length : 0f;
 	}
 
 	float PlayHitSurprised() {
 		PlayAnimation(hitSurprised);
 		PlaySound(sfxHitSurprised);
-		return hitSurprised.length;
+		return hitSurprised ? hitSurprised.length : 0f;
 	}
 
 	float PlayLaugh() {
 		PlayAnimation(laugh);
 		PlaySound(sfxLaugh);
-		return laugh.length;
+		return laugh ? laugh.length : 0f;
 	}
 
 	void PlayAnimation(AnimationClip clip) {
-		// Unity's bool conversion is false for unassigned or destroyed objects, so those only log.
+		// Unity's bool conversion is false for unassigned or destroyed objects, so those only log
+		// and their Play method returns a length of 0.
 		if (clip) {
 			guiName.text = "Name: " + clip.name;
 			guiLength.text = "Length: " + clip.length;

@@ -80,8 +80,8 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt(Key.Make("Stats.nerdHits"), 40);
 		BuildWith(("Stats.bossHits", 2));
 		Run("click MainMenu PressTPSButton; wait 1");
-		Assert.Contains("panel StatsPanel\n  Title: Total Stats\n  LifetimeAMPs: 345\n  BestAMPs: Best: 200\n  LifetimeBucks: 00\n  BestBucks: Best: 00\n"
-			+ "  TimePlayed: 1h 2m 5s\n  BestTime: Best: 2m 5s\n  GamesPlayed: 07\n  MonsterHits: 42", Show());
+		Assert.Contains("panel StatsPanel\n  Title: Total Stats\n  LifetimeAMPs: 345\n  BestAMPs: Best: 200\n  LifetimeBucks: 0\n  BestBucks: Best: 0\n"
+			+ "  TimePlayed: 1h 2m 5s\n  BestTime: Best: 2m 5s\n  GamesPlayed: 7\n  MonsterHits: 42", Show());
 		Run("click UI PressCloseStatsPanel; wait 1");
 		Assert.DoesNotContain("panel StatsPanel", Show());
 	}
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
 		Assert.Contains("SocialReward: +150 / Bucks", screen);
 		Assert.Contains("TwitterRewardLabel: +150", screen);
 		string tweet = Assert.Single(TwitterAndroid.Posts);
-		Assert.StartsWith("I just got 288 Anger Management Points on ", tweet);
+		Assert.StartsWith("I just got 276 Anger Management Points on ", tweet);
 		Assert.EndsWith(" market://details?id=com.example.game", tweet);
 		Run("click Social PostToFacebook; wait 1");
 		screen = Show();
@@ -204,7 +204,7 @@ public class MenuTests : GameTest
 		Build();
 		Assert.False(TutorialManager.Instance.playOnNextGame);
 		Run("click MainMenu PressTPSButton; wait 1");
-		Assert.Contains("LifetimeAMPs: 288\n  BestAMPs: Best: 288\n  LifetimeBucks: 00\n  BestBucks: Best: 00\n  TimePlayed: 0h 0m 29s\n  BestTime: Best: 0m 29s\n  GamesPlayed: 01", Show());
+		Assert.Contains("LifetimeAMPs: 276\n  BestAMPs: Best: 276\n  LifetimeBucks: 0\n  BestBucks: Best: 0\n  TimePlayed: 0h 0m 28s\n  BestTime: Best: 0m 28s\n  GamesPlayed: 1", Show());
 		Run("click UI PressCloseStatsPanel; wait 1; click MainMenu PressAwardsButton; wait 1");
 		Assert.Contains("AwardTitle: Corp. Intern\n  AwardDescription: Play 1 game. / Unlocks new ammo!\n  AwardProgress: 100%\n  Done: (done)", Show());
 	}

@@ -102,22 +102,22 @@ public class RoundTests : GameTest
 	[Fact]
 	public void HittingThreeMonstersPaysTheBonusOnceForEachAfterTheFirst()
 	{
-		Play(10);
-		Assert.Contains("Hottie Standing, Backstabber Standing, Assistant Standing", Show());
+		Play(9);
+		Assert.Contains("Hottie Standing, Nerd Standing, Backstabber Standing", Show());
 		Shot();
-		Run("hit HottieHead; hit BackstabberHead; hit AssistantHead; wait 0.3");
+		Run("hit HottieHead; hit NerdHead; hit BackstabberHead; wait 0.3");
 		Assert.True(Commands.Find("Coin").active && Get<ParticleSystem>("Coin").particleCount > 0);
 		Run("wait 0.7");
 		string screen = Show();
 		Assert.Contains("HottieRewardLabel: +100", screen);
+		Assert.Contains("NerdRewardLabel: +200", screen);
 		Assert.Contains("BackstabberRewardLabel: +200", screen);
-		Assert.Contains("AssistantRewardLabel: +200", screen);
 		Assert.Contains("ScreenMessageText: Double Hit!", screen);
 		Assert.Contains("Bucks: 50", screen);
 		Assert.DoesNotContain("Hottie Standing", screen);
 		Assert.True(ScoreManager.Instance.Score >= 590);
 		Assert.Equal(1, StatsManager.Instance.gameStats.hottieHits);
-		Assert.Equal(1, StatsManager.Instance.gameStats.assistantHits);
+		Assert.Equal(1, StatsManager.Instance.gameStats.nerdHits);
 		Assert.Equal(3, EngineHost.Objects.Select(g => g.GetComponent<Award>()).Single(a => a != null && a.id == Key.Make("Award.LittleMonster")).currentValue);
 	}
 
@@ -141,24 +141,32 @@ public class RoundTests : GameTest
 	public void HittingADecoyCostsPointsAndStopsPowerUps()
 	{
 		PlayerPrefs.SetInt(Key.Make("Inv.TripleBucks"), 1);
-		Play(25);
+		Play(24.5f);
 		Shot();
-		Run("hit HottieHead; wait 0.6");
+		Run("hit LiferHead; wait 0.6");
 		Assert.Contains("TripleBucksText: x3", Show());
-		Assert.Contains("Nerd decoy RaisingDecoy", Show());
+		Assert.Contains("Assistant decoy RaisingDecoy", Show());
 		int score = ScoreManager.Instance.Score;
 		float rage = RageManager.Instance.Rage;
 
 		Shot();
-		Run("hit NerdDecoy");
+		Run("hit AssistantDecoy");
 		Assert.InRange(ScoreManager.Instance.Score, score - 100, score - 98);
 		Assert.Equal(Mathf.Min(1, rage + 0.25f), RageManager.Instance.Rage, 3);
 		Run("wait 0.5");
 		string screen = Show();
 		Assert.Contains("PointsLostLabel: -100", screen);
-		Assert.Contains("Nerd decoy HitDecoy", screen);
+		Assert.Contains("Assistant decoy HitDecoy", screen);
 		Assert.DoesNotContain("TripleBucksText", screen);
 		Assert.Equal(1, StatsManager.Instance.gameStats.decoyHits);
+	}
+
+	[Fact]
+	public void TheDecoyBagDealsItsMarblesInEveryOrder()
+	{
+		var bag = new ShuffleBag(2, 50);
+		var firstOfEachPass = Enumerable.Range(0, 20).Select(_ => { bool first = bag.Next(); bag.Next(); return first; });
+		Assert.Equal(new[] { false, true }, firstOfEachPass.Distinct().OrderBy(b => b));
 	}
 
 	[Fact]
@@ -192,24 +200,27 @@ public class RoundTests : GameTest
 		Run("click MainMenu PressStoreButton; wait 1; click Store UpgradeTriplePoints; click Store UpgradeTripleBucks; click Store UpgradeSlowMotion; click Store UpgradeOfficeVault");
 		Run("click UI PressStoreBackButton; wait 1; click MainMenu PressPlayButton; wait 25");
 		Assert.Contains("Bucks: 100", Show());
+		Assert.Contains("Lifer TriplePoints Standing", Show());
+		Shot();
+		Run("hit LiferHead; wait 1");
+		Assert.Contains("ScreenMessageText: Triple AMPs!", Show());
+		Shot();
+		Run("hit BackstabberHead; wait 1");
+		string screen = Show();
+		Assert.Contains("BackstabberRewardLabel: +300", screen);
+		Assert.Contains("TripleAMPsText: x3", screen);
+		Assert.Contains("Bucks: 110", screen);
+		foreach (string monster in new[] { "Hottie", "Nerd" }) { Run("wait 1"); Shot(); Run("hit " + monster + "Head"); }
+		Run("wait 10"); Shot(); Run("hit NerdHead; wait 1");
 		Assert.Contains("Hottie TripleBucks Standing", Show());
 		Shot();
 		Run("hit HottieHead; wait 1");
 		Assert.Contains("ScreenMessageText: Triple Bucks!", Show());
 		Shot();
-		Run("hit LiferHead; wait 1.5");
-		Assert.Contains("Bucks: 130", Show());
-		Assert.Contains("Nerd TriplePoints", Show());
-		Shot();
-		Run("hit NerdHead; wait 1");
-		Assert.Contains("ScreenMessageText: Triple AMPs!", Show());
-		Shot();
 		Run("hit LackeyHead; wait 1");
-		string screen = Show();
-		Assert.Contains("LackeyRewardLabel: +300", screen);
-		Assert.Contains("TripleAMPsText: x3", screen);
+		screen = Show();
 		Assert.Contains("TripleBucksText: x3", screen);
-		Assert.Contains("Bucks: 160", screen);
+		Assert.Contains("Bucks: 220", screen);
 
 		// A restart owning slow motion only: the same monster carries it.
 		PlayerPrefs.SetInt(Key.Make("Inv.TriplePoints"), 0);
@@ -217,9 +228,9 @@ public class RoundTests : GameTest
 		UnityEngine.Random.InitState(1);
 		Build();
 		Run("wait 1; click MainMenu PressPlayButton; wait 25");
-		Assert.Contains("Hottie SlowMotion Standing", Show());
+		Assert.Contains("Lifer SlowMotion Standing", Show());
 		Shot();
-		Run("hit HottieHead; wait 1");
+		Run("hit LiferHead; wait 1");
 		Assert.Contains("ScreenMessageText: Slow Motion!", Show());
 		Assert.Contains("time runs at 0.7x", Show());
 	}
