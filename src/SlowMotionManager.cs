@@ -166,10 +166,11 @@ public class SlowMotionManager : MonoBehaviour {
 
 	IEnumerator StopBossSlowMotion () {
 		_activeSlowMotions.Remove(SlowMotionType.Boss);
-		// A running power-up takes over: time snaps to its factor rather than returning to 1.
+		// A running power-up takes over: time and the physics step snap to its factor rather than returning to 1.
 		if (_activeSlowMotions.Contains(SlowMotionType.PowerUp)) {
 			float speedFactor = (100-PowerUpManager.Instance.SlowMotionAmount())/100f;
 			this.StopLerpingTime();		
+			Time.fixedDeltaTime = _timeStep * speedFactor;
 			Time.timeScale = _targetTimeScale = speedFactor;
 		} else {
 			SoundManager.Instance.PlaySlowMoEnd();

@@ -46,12 +46,14 @@ public class OfficeAndStoreTests : GameTest
 		Play(2);
 		var slow = SlowMotionManager.Instance;
 		slow.StartSlowMotion(SlowMotionType.PowerUp);
+		float powerUpStep = Time.fixedDeltaTime;
 		slow.StartSlowMotion(SlowMotionType.Boss);
 		Run("wait 0.5");
 		slow.StopSlowMotion(SlowMotionType.Boss);
 		Run("wait 0.1");
 		float powerUpSpeed = Time.timeScale;
 		Assert.InRange(powerUpSpeed, 0.2f, 0.9f);
+		Assert.Equal(powerUpStep, Time.fixedDeltaTime, 5);
 		Run("click UI PressPauseButton; wait 1; click UI PressResumeButton; wait 1");
 		Assert.Equal(powerUpSpeed, Time.timeScale, 3);
 	}
