@@ -68,7 +68,7 @@ public class Award : MonoBehaviour {
 
 	public void RestoreFromSaved() {
 		currentValue = PlayerPrefs.GetInt( id + ".currentValue", 0);
-		completed = PlayerPrefs.GetInt( id + ".completed", 0) == 1 ? true : false;
+		completed = PlayerPrefs.GetInt( id + ".completed", 0) == 1;
 	}
 
 	public void ParentAndRename(Transform parent, int id) {
@@ -81,6 +81,6 @@ public class Award : MonoBehaviour {
 		transform.localScale = Vector3.one;
 		transform.localPosition = t;
 
-		NGUITools.SetActive(this.gameObject, false);
+		NGUITools.SetActive(gameObject, false);
 	}
 }

@@ -62,6 +62,6 @@ public class AwardBannerManager : MonoBehaviour {
 	}
 	
 	void Enable( bool state ) {
-		NGUITools.SetActive( base.gameObject, state );
+		NGUITools.SetActive( gameObject, state );
 	}
 }

@@ -421,7 +421,7 @@ public class AwardManager : MonoBehaviour
 		int count = 0;
 		for(int i = 0; i < _awards.Count; i++)
 		{
-			if (((Award)(_awards[i])).completed == true)
+			if (((Award)(_awards[i])).completed)
 			{
 				count++;
 			}
@@ -458,7 +458,7 @@ public class AwardManager : MonoBehaviour
 
 		// Without this exclusion, completing the all-awards award would recount the awards and
 		// call back into this method for the same award again.
-		if (completed == true && award != obsessiveCompulsive)
+		if (completed && award != obsessiveCompulsive)
 		{
 			CheckForObessiveCompulsive();
 		}

@@ -206,7 +206,7 @@ public class CameraManager : MonoBehaviour {
 	
 	public bool Following(Transform proj) {
 		
-		return (_projFollowing && _projToFollow == proj) ? true : false;
+		return _projFollowing && _projToFollow == proj;
 	}
 	
 	public void LookAtBasedOnProjectile(Transform proj) {

@@ -49,7 +49,7 @@ public class ChillManager : MonoBehaviour {
 	
 	public bool HasChill () {
 		// Which chill is next is decided by Reset and after each use, not in Init.
-		return _nextChill != Chill.None ? true : false;
+		return _nextChill != Chill.None;
 	}
 	
 	public void Reset () {

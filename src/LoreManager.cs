@@ -37,7 +37,7 @@ public class LoreManager : MonoBehaviour
 	{
 		get
 		{
-			if ((_instance == null)) 
+			if (_instance == null) 
 			{
 				Debug.Log ("[WARNING]: Had to AddComponent<LoreManager>() because it did not already exist!");
 				_instance = GameObject.Find("ListOfDoom").AddComponent<LoreManager>() ;					

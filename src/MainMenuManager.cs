@@ -24,7 +24,7 @@ public class MainMenuManager : MonoBehaviour
     {
         get
         {
-			if ((_instance == null)) 
+			if (_instance == null) 
 			{
 				Debug.Log ("[WARNING]: Had to AddComponent<MainMenuManager>() because it did not already exist!");
 				// Falls back to adding the component on the "MainMenu" object; throws if that

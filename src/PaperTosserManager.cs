@@ -15,7 +15,7 @@ public class PaperTosserManager : MonoBehaviour
     {
         get
         {
-			if ((_instance == null)) 
+			if (_instance == null) 
 			{
 				Debug.Log ("[WARNING]: Had to AddComponent<PaperTosserManager>() because it did not already exist!");
 				_instance = GameObject.Find("GameManager").AddComponent<PaperTosserManager>() ;					

@@ -19,7 +19,7 @@ public class ParticleManager : MonoBehaviour
     {
         get
         {
-			if ((_instance == null)) 
+			if (_instance == null) 
 			{
 				Debug.Log ("[WARNING]: Had to AddComponent<ParticleManager>() because it did not already exist!");
 				// Falls back to adding the component on the "GameManager" object.

@@ -93,7 +93,7 @@ public class PowerUpManager : MonoBehaviour
     {
         get
         {
-			if ((_instance == null)) 
+			if (_instance == null) 
 			{
 				Debug.Log ("[WARNING]: Had to AddComponent<PowerUpManager>() because it did not already exist!");
 				_instance = GameObject.Find("GameManager").AddComponent<PowerUpManager>() ;					

@@ -67,7 +67,7 @@ public class ProjectileManager : MonoBehaviour
     {
         get
         {
-			if ((_instance == null)) 
+			if (_instance == null) 
 			{
 				Debug.Log ("[WARNING]: Had to AddComponent<ProjectileManager>() because it did not already exist!");
 				// Falls back to adding the component on the "Slingshot" object.
@@ -315,11 +315,11 @@ public class ProjectileManager : MonoBehaviour
     void RestoreFromSaved()
     {
         // Missing keys default to 0, so a fresh install starts with everything locked.
-        unlockableKnifeblock.unlocked = (PlayerPrefs.GetInt(unlockableKnifeblock.key, 0) == 1 ? true : false);
-        unlockableMug.unlocked        = (PlayerPrefs.GetInt(unlockableMug.key, 0) == 1 ? true : false);
-        unlockablePhoto.unlocked      = (PlayerPrefs.GetInt(unlockablePhoto.key, 0) == 1 ? true : false);
-        unlockableStapler.unlocked    = (PlayerPrefs.GetInt(unlockableStapler.key, 0) == 1 ? true : false);
-        unlockableTrophy.unlocked     = (PlayerPrefs.GetInt(unlockableTrophy.key, 0) == 1 ? true : false);
+        unlockableKnifeblock.unlocked = PlayerPrefs.GetInt(unlockableKnifeblock.key, 0) == 1;
+        unlockableMug.unlocked        = PlayerPrefs.GetInt(unlockableMug.key, 0) == 1;
+        unlockablePhoto.unlocked      = PlayerPrefs.GetInt(unlockablePhoto.key, 0) == 1;
+        unlockableStapler.unlocked    = PlayerPrefs.GetInt(unlockableStapler.key, 0) == 1;
+        unlockableTrophy.unlocked     = PlayerPrefs.GetInt(unlockableTrophy.key, 0) == 1;
         
         if(unlockableKnifeblock.unlocked){ UnlockProjectile( ProjectileName.knifeblock, false); }
         if(unlockableMug.unlocked){ UnlockProjectile( ProjectileName.Mug, false); }

@@ -26,7 +26,7 @@ public class ShuffleBag
 		_bag = new bool[bagSize];
 		for(int boolIndex = 0; boolIndex < _bag.Length; ++boolIndex)
 		{
-			_bag[boolIndex] = boolIndex < numMarbles ? true : false;
+			_bag[boolIndex] = boolIndex < numMarbles;
 		}
 		
 		//shuffle

@@ -264,7 +264,7 @@ public class SocialManager : MonoBehaviour {
     void TwitterLoginFailed (string error) {
         UnityEngine.Debug.Log("[Twitter]: Login Failed with Error: "+error);
 		NGUITools.SetActive(twitterActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutTwitter");
+		StopCoroutine("TimeOutTwitter");
 	}
 
 	void TwitterCompletedTweetSheet (bool success) {
@@ -276,13 +276,13 @@ public class SocialManager : MonoBehaviour {
 		} else {
 			UnityEngine.Debug.Log("[Twitter]: TweetSheet Post cancelled");
 		}
-		base.StopCoroutine("TimeOutTwitter");
+		StopCoroutine("TimeOutTwitter");
 	}
 
     void TwitterPostSucceeded (object requestObjec) {
         UnityEngine.Debug.Log("[Twitter]: Post Successful");  
 		NGUITools.SetActive(twitterActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutTwitter");
+		StopCoroutine("TimeOutTwitter");
 		this.AddReward(twitterReward);
 		UserTracking.Instance.LogUserTwitterPost();
 	}
@@ -291,7 +291,7 @@ public class SocialManager : MonoBehaviour {
         UnityEngine.Debug.Log("[Twitter]: Post Failed with Error: "+error);
 		AlertManager.Instance.ShowAlert("There was a boo boo\nsharing your greatness.\nTry again later!");
 		NGUITools.SetActive(twitterActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutTwitter");
+		StopCoroutine("TimeOutTwitter");
 	}
 	
 	void FacebookLoginSucceeded () {
@@ -310,13 +310,13 @@ public class SocialManager : MonoBehaviour {
 	void FacebookReauthorizedForPublishingFailed (string error) {
 		UnityEngine.Debug.Log("[Facebook]: Reauthorization for publishing failed with Error: "+error);
 		NGUITools.SetActive(facebookActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutFacebook");
+		StopCoroutine("TimeOutFacebook");
 	}
 
     void FacebookLoginFailed (string error) {
         UnityEngine.Debug.Log("[Facebook]: Login failed with Error: "+error);
 		NGUITools.SetActive(facebookActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutFacebook");
+		StopCoroutine("TimeOutFacebook");
 	}
 
 	void FacebookCompletedComposer (bool successful) {
@@ -328,13 +328,13 @@ public class SocialManager : MonoBehaviour {
 		} else {
 			UnityEngine.Debug.Log("[Facebook]: Post Cancelled");
 		}
-		base.StopCoroutine("TimeOutFacebook");
+		StopCoroutine("TimeOutFacebook");
 	}
 
 	void FacebookDialogPostSuccessful () {
 		UnityEngine.Debug.Log("[Facebook]: Dialog Post Successful");
 		NGUITools.SetActive(facebookActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutFacebook");
+		StopCoroutine("TimeOutFacebook");
 		this.AddReward(facebookReward);
 		UserTracking.Instance.LogUserFacebookPost();
 	}
@@ -342,7 +342,7 @@ public class SocialManager : MonoBehaviour {
     void FacebookDialogPostFailed (string error) {
         UnityEngine.Debug.Log("[Facebook]: Dialog post failed with Error: "+error);
 		NGUITools.SetActive(facebookActivityIndicator.gameObject, false);
-		base.StopCoroutine("TimeOutFacebook");
+		StopCoroutine("TimeOutFacebook");
 	}
 
     void FacebookPostCompletionHandler (string error, object result) {
@@ -355,7 +355,7 @@ public class SocialManager : MonoBehaviour {
 			this.AddReward(facebookReward);
 			UserTracking.Instance.LogUserFacebookPost();
 		}
-		base.StopCoroutine("TimeOutFacebook");
+		StopCoroutine("TimeOutFacebook");
     }
 	
 	IEnumerator TimeOutFacebook (float delay) {

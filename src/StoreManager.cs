@@ -1003,7 +1003,7 @@ public class StoreManager : MonoBehaviour {
 	}
 	
 	bool CanMakeIAPPurchases () {
-		bool connectedToInternet = (Application.internetReachability == NetworkReachability.NotReachable) ? false : true;
+		bool connectedToInternet = Application.internetReachability != NetworkReachability.NotReachable;
 	    bool bActive = false;
 		if (connectedToInternet) {
 			bActive = (_productCount > 0);	

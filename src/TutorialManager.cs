@@ -55,7 +55,7 @@ public class TutorialManager : MonoBehaviour {
 
 	void RestoreFromSaved() {
 		// A missing key reads as 1, so a first install shows the tutorial.
-		playOnNextGame = PlayerPrefs.GetInt (Key.Make("Pref.TutorialPlayOnNextGame"), 1) == 1 ? true : false;
+		playOnNextGame = PlayerPrefs.GetInt (Key.Make("Pref.TutorialPlayOnNextGame"), 1) == 1;
 	}
 
 	public void ToggleTutorialCheckbox() {

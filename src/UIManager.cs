@@ -56,7 +56,7 @@ public class UIManager : MonoBehaviour {
 	}
 
 	void Start () {
-		UIRoot ui = this.transform.GetComponent<UIRoot>();
+		UIRoot ui = transform.GetComponent<UIRoot>();
 		// Sets the UI root's manual height to the screen height in pixels.
 		ui.manualHeight = Screen.height;
 		Debug.Log("Setting Screen Height of UI to: " + ui.manualHeight);
