@@ -45,7 +45,7 @@ public class Award : MonoBehaviour {
 	public float PercentComplete() {
 		if (completed) { return 100; }
 		else if (requirement == 0) { return currentValue == 0 ? 100 : 0; }
-		else { return Mathf.Clamp(((float)currentValue / (float)requirement) * 100, 0, 100); }
+		else { return Mathf.Clamp(((float)currentValue / requirement) * 100, 0, 100); }
 	}
 
 	public void UpdateIcon() {

@@ -44,7 +44,7 @@ public class BuckManager : MonoBehaviour {
 	public int AddBucks(Transform target, bool crit, ArrayList powerUps, float delay) {
 		
 		int numbucks = 0;
-		Reward reward = (Reward)target.GetComponent<Reward>();
+		Reward reward = target.GetComponent<Reward>();
 		// Without a Reward component the hit earns 0, but the display update and award check still
 		// run.
 		if(reward) {
@@ -81,8 +81,7 @@ public class BuckManager : MonoBehaviour {
 	// bonus bucks (tested by user prior to wave start, triggers HUD counter)
 	public void AddBonusBucks(int amount) {
 		
-		int numbucks = amount;
-		_bucks += numbucks;
+		_bucks += amount;
 		HUDManager.Instance.UpdateBucks(_bucks, true, true);
 		AwardManager.Instance.CheckForChaChing(_bucks);
 	}

@@ -401,10 +401,9 @@ public class MonsterBehaviour : MonoBehaviour {
 		
 		_lookAtTarget = Camera.main.transform;
 		
-		float animationLength;
+		float animationLength = 0;
 		if ( isDecoy ) // decoy SFX. none here thus far
 		{
-			animationLength = 0;
 			if ( state == MonsterState.DecoyRaised || state == MonsterState.RaisingDecoy )
 			{
 				animationLength += _animation.PlayDecoyDown();
@@ -413,7 +412,6 @@ public class MonsterBehaviour : MonoBehaviour {
 		}
 		else
 		{
-			animationLength = 0;
 			if ( state == MonsterState.SittingDown || state == MonsterState.Seated )
 				animationLength += _animation.PlayPopUp();
 		}

@@ -154,7 +154,7 @@ public class ParticleManager : MonoBehaviour
               
         // Spreads the coins over about 0.2 seconds; for example 5 coins wait 0.04 s between each.
         // A quantity of 0 divides by zero, but then no coin is sent.
-        float wait =  0.2F / (float)quantity;
+        float wait =  0.2F / quantity;
         
         // Emits quantity-1 coins with waits, then the last one below without a trailing wait.
         for(int i = 0; i < (quantity-1); i++)

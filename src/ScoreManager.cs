@@ -190,13 +190,13 @@ public class ScoreManager : MonoBehaviour
     {
         // With no awards the upper bound is -1, and Clamp then returns 0; PopulateAward returns
         // early on an empty list.
-        _currentAwardShowing = Mathf.Clamp(_currentAwardShowing+=1, 0, _earnedAwards.Count-1);
+        _currentAwardShowing = Mathf.Clamp(_currentAwardShowing + 1, 0, _earnedAwards.Count-1);
         PopulateAward();
     }
     
     public void PreviousAward()
     {
-        _currentAwardShowing = Mathf.Clamp(_currentAwardShowing-=1, 0, _earnedAwards.Count-1);
+        _currentAwardShowing = Mathf.Clamp(_currentAwardShowing - 1, 0, _earnedAwards.Count-1);
         PopulateAward();
     }
     

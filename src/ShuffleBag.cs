@@ -13,7 +13,7 @@ public class ShuffleBag
 	/// </summary>
 	public ShuffleBag(int bagSize, int percentage)
 	{	
-		int numMarbles = (int)((float)bagSize * (float)percentage / 100f);
+		int numMarbles = (int)((float)bagSize * percentage / 100f);
 	
 		// On an invalid count the bag is never allocated, so Next must not be called on this
 		// instance.

@@ -307,14 +307,10 @@ public class Slingshot : MonoBehaviour {
 	/// </summary>
 	private Vector3 GetPotentialForce() {
 		Vector3 forceDirection = _rotationPoint.position - _projectile.transform.position;
-		Vector3 force;
-		
 		float mag = Vector3.Magnitude(forceDirection);
 		float pullPowPct = mag / maximumPull; // pull strength is 0 to 1 (or 0 to 100% - max pull)
 		
-		force = forceDirection * (forwardForce * pullPowPct);
-		
-		return force;
+		return forceDirection * (forwardForce * pullPowPct);
 	}
 
 	private void RotateSlingshot() {

@@ -709,9 +709,7 @@ public class StoreManager : MonoBehaviour {
 	// Rate & Like Rewards
 	public IEnumerator RateCorpMonsters() {
 		yield return new WaitForSeconds(.5f);
-		string url = "";
-		url = SocialManager.Instance.GooglePlayURL;
-		Application.OpenURL(url);
+		Application.OpenURL(SocialManager.Instance.GooglePlayURL);
 		
 		if(BuyItem(rateIt, false)) {
 			// User Tracking!
