@@ -71,15 +71,15 @@ public class Award : MonoBehaviour {
 		completed = PlayerPrefs.GetInt( id + ".completed", 0) == 1;
 	}
 
-	public void ParentAndRename(Transform parent, int id) {
-		var t = transform.localPosition;
+	public void ParentAndRename(Transform parent, int panelIndex) {
+		var position = transform.localPosition;
 		// Keeps z but centres x and y under the new parent.
-		t.x = t.y = 0;
+		position.x = position.y = 0;
 
-		gameObject.name = id.ToString() + "-Award";
+		gameObject.name = panelIndex.ToString() + "-Award";
 		transform.parent = parent;
 		transform.localScale = Vector3.one;
-		transform.localPosition = t;
+		transform.localPosition = position;
 
 		NGUITools.SetActive(gameObject, false);
 	}

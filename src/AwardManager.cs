@@ -155,33 +155,33 @@ public class AwardManager : MonoBehaviour
 	/// Each milestone is checked on its own, so one call can complete several awards. Ammo is
 	/// unlocked and selected whenever CheckForAwardComplete reports completion for that milestone.
 	/// </summary>
-	public void CheckForTotalGamesPlayedAward(int totalGamesPLayed)
+	public void CheckForTotalGamesPlayedAward(int totalGamesPlayed)
 	{
-		if (CheckForAwardComplete(oneGamePlayed, totalGamesPLayed, true))
+		if (CheckForAwardComplete(oneGamePlayed, totalGamesPlayed, true))
 		{
 			ProjectileManager.Instance.UnlockProjectile(ProjectileName.HotChickPhoto, true);
 			UnlockedMessageManager.Instance.SelectAmmo(ProjectileName.HotChickPhoto);
 		}
 
-		if (CheckForAwardComplete(tenGamesPlayed, totalGamesPLayed, true))
+		if (CheckForAwardComplete(tenGamesPlayed, totalGamesPlayed, true))
 		{
 			ProjectileManager.Instance.UnlockProjectile(ProjectileName.Stapler, true);
 			UnlockedMessageManager.Instance.SelectAmmo(ProjectileName.Stapler);
 		}
 
-		if (CheckForAwardComplete(twentyFiveGamesPlayed, totalGamesPLayed, true))
+		if (CheckForAwardComplete(twentyFiveGamesPlayed, totalGamesPlayed, true))
 		{
 			ProjectileManager.Instance.UnlockProjectile(ProjectileName.Mug, true);
 			UnlockedMessageManager.Instance.SelectAmmo(ProjectileName.Mug);
 		}
 
-		if (CheckForAwardComplete(fiftyGamesPlayed, totalGamesPLayed, true))
+		if (CheckForAwardComplete(fiftyGamesPlayed, totalGamesPlayed, true))
 		{
 			ProjectileManager.Instance.UnlockProjectile(ProjectileName.knifeblock, true);
 			UnlockedMessageManager.Instance.SelectAmmo(ProjectileName.knifeblock);
 		}
 
-		if (CheckForAwardComplete(hundredGamesPlayed, totalGamesPLayed, true))
+		if (CheckForAwardComplete(hundredGamesPlayed, totalGamesPlayed, true))
 		{
 			ProjectileManager.Instance.UnlockProjectile(ProjectileName.GolfTrophy, true);
 			UnlockedMessageManager.Instance.SelectAmmo(ProjectileName.GolfTrophy);
@@ -416,7 +416,7 @@ public class AwardManager : MonoBehaviour
 	/// Counts every award flagged completed, including this award itself once it is done. The
 	/// result is compared against a requirement equal to the number of awards added before it.
 	/// </summary>
-	void CheckForObessiveCompulsive()
+	void CheckForObsessiveCompulsive()
 	{
 		int count = 0;
 		for(int i = 0; i < _awards.Count; i++)
@@ -460,7 +460,7 @@ public class AwardManager : MonoBehaviour
 		// call back into this method for the same award again.
 		if (completed && award != obsessiveCompulsive)
 		{
-			CheckForObessiveCompulsive();
+			CheckForObsessiveCompulsive();
 		}
 
 		return completed;

@@ -55,9 +55,8 @@ public class BossBehaviour : MonoBehaviour {
 		if(_falling) {
 			boss.position = Vector3.Lerp(boss.position, _groundPosition, Time.deltaTime * 15f);
 			
-			// Ground y is -2.266115. The fall snaps and ends once it is within 0.01 above that
-			// height.
-			if(boss.position.y + 2.266115f <= 0.01f) { // 0.005f too small // 0.01f small but works for all (closer to 0.02f would be maximum - any larger breaks all)
+			// The fall snaps and ends once it is within 0.01 above the ground height.
+			if(boss.position.y - _groundPosition.y <= 0.01f) { // 0.005f too small // 0.01f small but works for all (closer to 0.02f would be maximum - any larger breaks all)
 				boss.position = _groundPosition;
 				
 				_falling = false;

@@ -117,9 +117,9 @@ public class CollisionHandler : MonoBehaviour {
 				}
 				else if (GameManager.Instance.IsProp(_collisionTransform)) {
 					Reward reward = _collisionTransform.GetComponent<Reward>();
-					Parent _parent = _collisionTransform.GetComponent<Parent>();
-					if (!reward && _parent) {
-						reward = _parent.parent.GetComponent<Reward>();
+					Parent parent = _collisionTransform.GetComponent<Parent>();
+					if (!reward && parent) {
+						reward = parent.parent.GetComponent<Reward>();
 					}
 
 					if (reward) {

@@ -146,7 +146,7 @@ public class GameManager : MonoBehaviour {
 
 		int score = ScoreManager.Instance.Score;
 		int bucks = BuckManager.Instance.Bucks;
-		StatsManager.Instance.gameStats.angerManagermentPoints = score;
+		StatsManager.Instance.gameStats.angerManagementPoints = score;
 		StatsManager.Instance.gameStats.corpBucks = bucks;
 		StatsManager.Instance.GameCompleted(score, bucks);
 		StoreManager.Instance.AddBucks(bucks);
@@ -275,7 +275,7 @@ public class GameManager : MonoBehaviour {
 		}
 		StatsManager.Instance.HitMonster(monster, crit);
 		RageManager.Instance.RemoveOffender(monster, true);
-		TutorialManager.Instance.MosterHit();
+		TutorialManager.Instance.MonsterHit();
 	}
 
 	/// <summary>

@@ -146,7 +146,7 @@ public class LoreManager : MonoBehaviour
         MonsterLore monster = (MonsterLore)lore[_selectedMonster];
         monsterPhoto.spriteName = monster.photo;
         monsterName.text = monster.name;
-        monsterDescription.text = monster.descroption;
+        monsterDescription.text = monster.description;
     }
     
     void HideButton(UISprite button)

@@ -516,60 +516,60 @@ public class MonsterAnimation : MonoBehaviour {
 	/// Chooses the sound by the exact clip name; names not listed here only print a message and
 	/// play nothing.
 	/// </summary>
-	private void PlayTauntSound( string clip )
+	private void PlayTauntSound( string clipName )
 	{
 		_audio.Stop();
-		if ( clip == "Taunt-Giggle" )
+		if ( clipName == "Taunt-Giggle" )
 		{
 			PlaySound( sfxTauntGiggle );
 		}
-		else if ( clip == "Taunt-Scratch" )
+		else if ( clipName == "Taunt-Scratch" )
 		{
 			PlaySound( sfxTauntScratch );
 		}
-		else if ( clip == "Taunt-Yawn" )
+		else if ( clipName == "Taunt-Yawn" )
 		{
 			PlaySound( sfxTauntYawn );
 		}
-		else if ( clip == "Taunt-Confused" )
+		else if ( clipName == "Taunt-Confused" )
 		{
 			PlaySound( sfxTauntConfused );
 		}
-		else if ( clip == "Taunt-Lookaround" )
+		else if ( clipName == "Taunt-Lookaround" )
 		{
 			PlaySound( sfxTauntLookAround );
 		}
-		else if ( clip == "Taunt-Stop" )
+		else if ( clipName == "Taunt-Stop" )
 		{
 			PlaySound( sfxTauntStop );
 		}
-		else if ( clip == "Taunt-Wave" )
+		else if ( clipName == "Taunt-Wave" )
 		{
 			PlaySound( sfxTauntWave );
 		}
-		else if ( clip == "Taunt-Ear" )
+		else if ( clipName == "Taunt-Ear" )
 		{
 			PlaySound( sfxTauntEar );
 		}
-		else if ( clip == "Taunt-Dodge1" )
+		else if ( clipName == "Taunt-Dodge1" )
 		{
 			PlaySound( sfxTauntDodge1 );
 		}
-		else if ( clip == "Taunt-Dodge2" )
+		else if ( clipName == "Taunt-Dodge2" )
 		{
 			PlaySound( sfxTauntDodge2 );
 		}
-		else if ( clip == "Taunt-Dodge3" )
+		else if ( clipName == "Taunt-Dodge3" )
 		{
 			PlaySound( sfxTauntDodge3 );
 		}
-		else if ( clip == "Taunt-Yell" )
+		else if ( clipName == "Taunt-Yell" )
 		{
 			PlaySound( sfxTauntYell );
 		}
 		else
 		{
-			print( "[MonsterAnimation]: Invalid animation named " + clip );
+			print( "[MonsterAnimation]: Invalid animation named " + clipName );
 		}
 	}
 	

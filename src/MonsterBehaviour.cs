@@ -26,7 +26,7 @@ public class MonsterBehaviour : MonoBehaviour {
 	private bool				_active;
 	private PowerUpType			_powerUp;
 	// number of dodge animations to choose from when taunting
-	private int 				_dodgeAnimations;
+	private int 				_dodgeCount;
 	
 	void Awake()
 	{
@@ -64,13 +64,13 @@ public class MonsterBehaviour : MonoBehaviour {
 			MonsterHit( col, projectile );
 	}
 	
-	public void StandUpMonster( float sitDownIn, bool useDecoy, PowerUpType usePowerUp, int dodgeAnimations )
+	public void StandUpMonster( float sitDownIn, bool useDecoy, PowerUpType usePowerUp, int dodgeCount )
 	{
 		_sitDownIn = sitDownIn;
 		_active = true;
 		_isDecoy = useDecoy;
 		_powerUp = usePowerUp;
-		_dodgeAnimations = dodgeAnimations;
+		_dodgeCount = dodgeCount;
 		PopUp();
 	}
 	
@@ -476,7 +476,7 @@ public class MonsterBehaviour : MonoBehaviour {
 			if ( isPowerUp )
 				_animation.PlayPowerUp();
 			else
-				_animation.PlayTaunt( _dodgeAnimations );
+				_animation.PlayTaunt( _dodgeCount );
 		}
 	}
 	

@@ -4,11 +4,11 @@
 public class MonsterLore {
 	public string name;
 	public string photo;
-	public string descroption;
+	public string description;
 
-	public MonsterLore(string name_, string photo_, string descroption_) {
+	public MonsterLore(string name_, string photo_, string description_) {
 		name = name_;
 		photo = photo_;
-		descroption = descroption_;
+		description = description_;
 	}
 }

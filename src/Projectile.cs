@@ -239,19 +239,19 @@ public class Projectile : MonoBehaviour {
 	}
 	
 	public void AttachToTarget(Transform target) {
-		bool ifMonster = GameManager.Instance.IsMonster(target);
-		bool ifBoss = GameManager.Instance.IsBoss(target);
+		bool isMonster = GameManager.Instance.IsMonster(target);
+		bool isBoss = GameManager.Instance.IsBoss(target);
 		// Sticks anywhere when stickOnlyToMonsters is false. Otherwise it sticks only to monsters
 		// or bosses, and never to inactive ones.
-		if ((stickOnlyToMonsters && (ifMonster || ifBoss)) || !stickOnlyToMonsters) {
-			if (ifMonster) {
-				Transform animal = target.GetComponent<Parent>().parent;
-				if (!animal.GetComponent<MonsterBehaviour>().isActive) {
+		if ((stickOnlyToMonsters && (isMonster || isBoss)) || !stickOnlyToMonsters) {
+			if (isMonster) {
+				Transform monster = target.GetComponent<Parent>().parent;
+				if (!monster.GetComponent<MonsterBehaviour>().isActive) {
 					return;
 				}
 			}
 			
-			if (ifBoss) {
+			if (isBoss) {
 				Transform boss = target.GetComponent<Parent>().parent;
 				if (!boss.GetComponent<BossBehaviour>().isActive) {
 					return;
@@ -267,7 +267,7 @@ public class Projectile : MonoBehaviour {
 			
 			EnableDontGoThroughThings(false);
 			
-			if (ifMonster || ifBoss) {
+			if (isMonster || isBoss) {
 				if (faceCollisionNormal) {
 					_transform.LookAt(target.collider.bounds.center);
 				}

@@ -136,12 +136,12 @@ public class ProjectileManager : MonoBehaviour
         //------------------------------------
         Transform nextProjectile = ChooseProjectile();
         
-        Transform _projectile = Instantiate( nextProjectile, position, nextProjectile.rotation) as Transform;
-        Projectile projectile = _projectile.GetComponent<Projectile>();
+        Transform projectileTransform = Instantiate( nextProjectile, position, nextProjectile.rotation) as Transform;
+        Projectile projectile = projectileTransform.GetComponent<Projectile>();
         
         if( QualityManager.IsLowerEndDevice() )
         {
-            QualityManager.Instance.ChangeToBaseShader( _projectile );
+            QualityManager.Instance.ChangeToBaseShader( projectileTransform );
         }
 
         projectile.AnimateSpawn();

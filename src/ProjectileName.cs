@@ -1,5 +1,5 @@
 /// <summary>
-/// Every kind of ammo; blueApple is the tutorial's apple.
+/// Every kind of ammo; blueApple is the rare mystery apple (1 in 5000 shots).
 /// </summary>
 public enum ProjectileName {
 	Apple,

@@ -40,7 +40,7 @@ public class RageManager : MonoBehaviour
     private float _combinedRageIncrements;
     private bool _countingDown;
     private float _countdown;
-    private float _curretMaxRagePerMonster;
+    private float _currentMaxRagePerMonster;
     private int _onTheEdgeCounter;
     private bool _countingForOnTheEdge;
     private bool _immune;
@@ -110,7 +110,7 @@ public class RageManager : MonoBehaviour
         _active = false;
         _countingDown = false;
         _countdown = maxRageCountdown;
-        _curretMaxRagePerMonster = maxRagePerMonster;
+        _currentMaxRagePerMonster = maxRagePerMonster;
         _onTheEdgeCounter = 0;
         _countingForOnTheEdge = false;
         _immune = false;
@@ -185,7 +185,7 @@ public class RageManager : MonoBehaviour
         _rageRate += rageIncreaseIncrement;
         // Each rate increase also raises the per-monster cap by 10% of the base cap, e.g. 0.2
         // grows to 0.22, then 0.24.
-        _curretMaxRagePerMonster += maxRagePerMonster * 0.1f;
+        _currentMaxRagePerMonster += maxRagePerMonster * 0.1f;
     }
     
     public void HitDecoy()
@@ -237,13 +237,13 @@ public class RageManager : MonoBehaviour
                 for(int i=0; i<_activeOffenders.Count; i++)
                 {
                     Offender tempOffender = (Offender)_activeOffenders[i];
-                    if(tempOffender.rageCaused < _curretMaxRagePerMonster)
+                    if(tempOffender.rageCaused < _currentMaxRagePerMonster)
                     {
                         // Clamp the last step so an offender's total never passes the current cap.
-                        if((tempOffender.rageCaused + _rageIncrement) > _curretMaxRagePerMonster)
+                        if((tempOffender.rageCaused + _rageIncrement) > _currentMaxRagePerMonster)
                         {
-                            IncrementRage(_curretMaxRagePerMonster - tempOffender.rageCaused, false);
-                            tempOffender.rageCaused = _curretMaxRagePerMonster;
+                            IncrementRage(_currentMaxRagePerMonster - tempOffender.rageCaused, false);
+                            tempOffender.rageCaused = _currentMaxRagePerMonster;
                         }
                         else
                         {

@@ -237,13 +237,13 @@ public class RagemeterManager : MonoBehaviour
         SwapRageFace(7);
     }
     
-    private void DisableFacesExcept(int i)
+    private void DisableFacesExcept(int rageLevel)
     {
         // Slider face is hidden only for levels 5-7; levels 1-4 keep it visible.
-        if(i > 4) NGUITools.SetActive(face.gameObject, false);
-        if(i != 5) NGUITools.SetActive(face5.gameObject, false);
-        if(i != 6) NGUITools.SetActive(face6.gameObject, false);
-        if(i != 7) NGUITools.SetActive(face7.gameObject, false);
+        if(rageLevel > 4) NGUITools.SetActive(face.gameObject, false);
+        if(rageLevel != 5) NGUITools.SetActive(face5.gameObject, false);
+        if(rageLevel != 6) NGUITools.SetActive(face6.gameObject, false);
+        if(rageLevel != 7) NGUITools.SetActive(face7.gameObject, false);
     }
     
     #endregion

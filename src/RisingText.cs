@@ -12,8 +12,8 @@ public class RisingText : MonoBehaviour
 	public Color color = Color.white;
 	public Color outlineColor = Color.white;
 	private float _alpha;
-	private float _life_loss;
-	private Vector3 _crds_delta;
+	private float _fadePerSecond;
+	private Vector3 _riseVelocity;
 	private Transform _cam;
 	private Transform _transform;
 	private float _startTime;
@@ -42,8 +42,8 @@ public class RisingText : MonoBehaviour
 		_alpha = 1f;
 		// With the defaults (duration 1, beginFade 0.8) this is 1.8 alpha per second, so it fades
 		// out about 0.56 s after fading starts.
-		_life_loss = 1f / duration * (beginFade + duration);
-		_crds_delta = new Vector3(0f, speed, 0f);
+		_fadePerSecond = 1f / duration * (beginFade + duration);
+		_riseVelocity = new Vector3(0f, speed, 0f);
 		if (!_cam) {
 			_cam = Camera.main.transform;
 		}
@@ -54,9 +54,9 @@ public class RisingText : MonoBehaviour
 	}
 
 	void Update() {
-		_transform.Translate(_crds_delta * Time.deltaTime);
+		_transform.Translate(_riseVelocity * Time.deltaTime);
 		if (Time.time - _startTime >= beginFade) {
-			_alpha -= Time.deltaTime * _life_loss;
+			_alpha -= Time.deltaTime * _fadePerSecond;
 		}
 		
 		if (_label) {

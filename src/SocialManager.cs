@@ -254,7 +254,7 @@ public class SocialManager : MonoBehaviour {
 	
     #region Private	
     
-    void TwitterLoginSucceeded (string screename) {
+    void TwitterLoginSucceeded (string screenName) {
         UnityEngine.Debug.Log("[Twitter]: Login Successful");
 		if (_sendSavedTweetOnLogin) {
 			PostToTwitterLegacy(_savedTweet);
@@ -279,7 +279,7 @@ public class SocialManager : MonoBehaviour {
 		StopCoroutine("TimeOutTwitter");
 	}
 
-    void TwitterPostSucceeded (object requestObjec) {
+    void TwitterPostSucceeded (object requestObject) {
         UnityEngine.Debug.Log("[Twitter]: Post Successful");  
 		NGUITools.SetActive(twitterActivityIndicator.gameObject, false);
 		StopCoroutine("TimeOutTwitter");

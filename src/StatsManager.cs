@@ -38,7 +38,7 @@ public struct Stats{
 	public int consecutiveCrits;
 	public int timeUpsideDown;
 	public int decoyHits;
-	public int angerManagermentPoints;
+	public int angerManagementPoints;
 	public int corpBucks;
 	public int hottieHits;
 	public int backstabberHits;
@@ -66,7 +66,7 @@ public struct Stats{
 	/// </summary>
 	public void Reset(){
 		lifeTimePurchases = 0;
-		angerManagermentPoints = 0;
+		angerManagementPoints = 0;
 		corpBucks = 0;
 		missedShotsInARow = 0;
 		missedShots = 0;
@@ -281,8 +281,8 @@ public class StatsManager : MonoBehaviour{
 	/// </summary>
 	public void GameCompleted(int angerPoints, int corpBucks){
 		gameTimeLabelInScorePanel.text = FormatTime(gameStats.gameTime, false, true, true);
-		lifeStats.angerManagermentPoints += angerPoints;
-		AwardManager.Instance.CheckForAngerManagementPointsAward(lifeStats.angerManagermentPoints);
+		lifeStats.angerManagementPoints += angerPoints;
+		AwardManager.Instance.CheckForAngerManagementPointsAward(lifeStats.angerManagementPoints);
 		lifeStats.totalTimePlayed += gameStats.gameTime;
 		AwardManager.Instance.CheckForTotalTimePlayedAward(lifeStats.totalTimePlayed);
 		AwardManager.Instance.CheckForTotalGamesPlayedAward(++lifeStats.totalGamesPlayed);
@@ -333,7 +333,7 @@ public class StatsManager : MonoBehaviour{
 	/// </summary>
 	public void Save(){
 		PlayerPrefs.SetInt(Key.Make("Stats.LifetimePurchases"), lifeStats.lifeTimePurchases);
-		PlayerPrefs.SetInt(Key.Make("Stats.AngerManagementPoints"), lifeStats.angerManagermentPoints);
+		PlayerPrefs.SetInt(Key.Make("Stats.AngerManagementPoints"), lifeStats.angerManagementPoints);
 		PlayerPrefs.SetInt(Key.Make("Stats.CorpBucks"), lifeStats.corpBucks);
 		PlayerPrefs.SetInt(Key.Make("Stats.totalGamesPlayed"), lifeStats.totalGamesPlayed);
 		PlayerPrefs.SetInt(Key.Make("Stats.totalTimePlayed"), lifeStats.totalTimePlayed);
@@ -370,13 +370,13 @@ public class StatsManager : MonoBehaviour{
 	public void UpdateUI(){
 		// The "#,0" format inserts the current culture's group separator, for example 12345 gives
 		// "12,345", and 0 gives "0".
-		scoreLabel.text = (lifeStats.angerManagermentPoints).ToString("#,0");
-		bestScoreLabel.text = "Best: " + (lifeStats.bestScore).ToString("#,0");
-		bucksLabel.text = (lifeStats.corpBucks).ToString("#,0");
-		bestBucksLabel.text = "Best: " + (lifeStats.bestBucks).ToString("#,0");
+		scoreLabel.text = lifeStats.angerManagementPoints.ToString("#,0");
+		bestScoreLabel.text = "Best: " + lifeStats.bestScore.ToString("#,0");
+		bucksLabel.text = lifeStats.corpBucks.ToString("#,0");
+		bestBucksLabel.text = "Best: " + lifeStats.bestBucks.ToString("#,0");
 		timePlayedLabel.text = FormatTime(lifeStats.totalTimePlayed, true, true, true);
 		bestTimeLabel.text = "Best: " + FormatTime(lifeStats.bestTime, false, true, true);
-		gamesPlayedLabel.text = (lifeStats.totalGamesPlayed).ToString("#,0");
+		gamesPlayedLabel.text = lifeStats.totalGamesPlayed.ToString("#,0");
 		monsterHitsLabel.text = (lifeStats.MonsterHits() + lifeStats.bossHits).ToString("#,0");
 	}
 
@@ -408,7 +408,7 @@ public class StatsManager : MonoBehaviour{
 	}
 
 	public int GameAMPs(){
-		return gameStats.angerManagermentPoints;
+		return gameStats.angerManagementPoints;
 	}
 
 	public int GameBucks(){
@@ -445,7 +445,7 @@ public class StatsManager : MonoBehaviour{
 	/// </summary>
 	void RestoreLifeStats(){
 		lifeStats.lifeTimePurchases = PlayerPrefs.GetInt(Key.Make("Stats.LifetimePurchases"), 0);
-		lifeStats.angerManagermentPoints = PlayerPrefs.GetInt(Key.Make("Stats.AngerManagementPoints"), 0);
+		lifeStats.angerManagementPoints = PlayerPrefs.GetInt(Key.Make("Stats.AngerManagementPoints"), 0);
 		lifeStats.corpBucks = PlayerPrefs.GetInt(Key.Make("Stats.CorpBucks"), 0);
 		lifeStats.totalTimePlayed = PlayerPrefs.GetInt(Key.Make("Stats.totalTimePlayed"), 0);
 		lifeStats.bestScore = PlayerPrefs.GetInt(Key.Make("Stats.bestScore"), 0);

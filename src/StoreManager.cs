@@ -50,8 +50,8 @@ public class StoreItem {
 		_descriptions[4] = d4;
 	}
 	
-	public void SetQuantity ( int qtt ) {
-		_quantity = qtt;
+	public void SetQuantity ( int newQuantity ) {
+		_quantity = newQuantity;
 		
 		if (quantity) {
 			quantity.text = _quantity.ToString();
@@ -861,7 +861,7 @@ public class StoreManager : MonoBehaviour {
 		bucksLabel2.text = _availableBucks.ToString();
 	}
 	
-	int AvailabeBucks {
+	int AvailableBucks {
 		get { return _availableBucks; }
 	}
 	
@@ -1002,17 +1002,17 @@ public class StoreManager : MonoBehaviour {
 	
 	bool CanMakeIAPPurchases () {
 		bool connectedToInternet = Application.internetReachability != NetworkReachability.NotReachable;
-	    bool bActive = false;
+	    bool canPurchase = false;
 		if (connectedToInternet) {
-			bActive = (_productCount > 0);	
+			canPurchase = (_productCount > 0);	
 		}
 		
-        if (bActive)
+        if (canPurchase)
             UnityEngine.Debug.Log("[Store IAP]: Connected & Purchases can be made.");
         else
             AlertManager.Instance.ShowAlert("You can't make purchases.\nDo you have\nInternet Access?");
 		
-		return bActive;
+		return canPurchase;
 	}
 	
 	void ShowIAPReward ( int amount ) {

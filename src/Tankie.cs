@@ -61,7 +61,7 @@ public class Tankie : MonoBehaviour {
     /// <summary>
     /// Whole seconds since the last hit, ticked once per second by CheckTimeSinceLastHit.
     /// </summary>
-    private int _lastHitTime;
+    private int _secondsSinceLastHit;
     private int _numberOfHoles;
     public int allowedHoles= 3;
     private AudioSource _audio;
@@ -69,7 +69,7 @@ public class Tankie : MonoBehaviour {
     void Awake() {
         _animationLocked = false;
         coolerAnimation[idle.name].wrapMode = WrapMode.Loop;
-        _lastHitTime = 0;
+        _secondsSinceLastHit = 0;
         _audio = audio;
     }
 
@@ -85,7 +85,7 @@ public class Tankie : MonoBehaviour {
         CancelInvoke();
         coolerAnimation.Stop();
         _animationLocked = false;
-        _lastHitTime = 0;
+        _secondsSinceLastHit = 0;
         _numberOfHoles = 0;
 
         if(restartAnimations) {
@@ -98,16 +98,16 @@ public class Tankie : MonoBehaviour {
     public void Stop() {
         CancelInvoke();
         coolerAnimation.Stop();
-        _lastHitTime = 0;
+        _secondsSinceLastHit = 0;
     }
 
     public void HandleHitTankie(Collision col) {
-        _lastHitTime = 0;
+        _secondsSinceLastHit = 0;
         PlayHit();
     }
 
     public void HandleHitSpout(Collision col) {
-        _lastHitTime = 0;
+        _secondsSinceLastHit = 0;
         PlayCry();
     }
 
@@ -120,13 +120,13 @@ public class Tankie : MonoBehaviour {
             // tank so it moves with it.
             Quaternion orientation = Quaternion.LookRotation(col.contacts[0].normal * -1f);
         
-            ParticleSystem go = PoolManager.Pools["Particle"].Spawn(waterHole, where, orientation);
-            go.transform.parent = tank;
+            ParticleSystem leak = PoolManager.Pools["Particle"].Spawn(waterHole, where, orientation);
+            leak.transform.parent = tank;
             _numberOfHoles++;
-            Invoke("PlugHole", go.duration);
+            Invoke("PlugHole", leak.duration);
         }
 
-        _lastHitTime = 0;
+        _secondsSinceLastHit = 0;
         PlayHit();
     }
 
@@ -159,16 +159,16 @@ public class Tankie : MonoBehaviour {
         // While locked, hits are ignored until the current clip's length has passed.
         if(_animationLocked) return;
 
-        AnimationClip c = hit[UnityEngine.Random.Range(0, hit.Length)];
+        AnimationClip clip = hit[UnityEngine.Random.Range(0, hit.Length)];
 
-        PlayHitSound(c.name);
+        PlayHitSound(clip.name);
 
-        coolerAnimation.CrossFade(c.name);
+        coolerAnimation.CrossFade(clip.name);
         // Idle is queued so the cooler returns to its loop after the reaction.
         coolerAnimation.CrossFadeQueued(idle.name);
 
         Lock();
-        Invoke("Unlock", c.length);
+        Invoke("Unlock", clip.length);
     }
 
     private void PlayCry() {
@@ -197,23 +197,23 @@ public class Tankie : MonoBehaviour {
         coolerAnimation.CrossFadeQueued(idle.name);
     }
 
-    private void PlayHitSound(string name) {
+    private void PlayHitSound(string clipName) {
         _audio.Stop();
 
         // These strings must match the hit clip names. Any other clip plays no sound.
-        if(name == "Hit-Angry") {
+        if(clipName == "Hit-Angry") {
             _audio.PlayOneShot(sfxHitAngry);
         }
-        else if(name == "Hit-Confused") {
+        else if(clipName == "Hit-Confused") {
             _audio.PlayOneShot(sfxHitConfused);
         }
-        else if(name == "Hit-Surprised") {
+        else if(clipName == "Hit-Surprised") {
             _audio.PlayOneShot(sfxHitSurprise);
         }
-        else if(name == "Hit-Angry-Jump") {
+        else if(clipName == "Hit-Angry-Jump") {
             _audio.PlayOneShot(sfxHitAngryJump);
         }
-        else if(name == "Hit-Shake") {
+        else if(clipName == "Hit-Shake") {
             _audio.PlayOneShot(sfxHitShake);
         }
         else {
@@ -222,12 +222,12 @@ public class Tankie : MonoBehaviour {
     }
 
     private void CheckTimeSinceLastHit() {
-        _lastHitTime++;
+        _secondsSinceLastHit++;
 
         // Ticks are one second, so playBoredAfter 5 plays bored after 5 seconds without a hit and
         // then restarts the count.
-        if(_lastHitTime >= playBoredAfter) {
-            _lastHitTime = 0;
+        if(_secondsSinceLastHit >= playBoredAfter) {
+            _secondsSinceLastHit = 0;
             PlayBored();
         }
 
@@ -241,11 +241,11 @@ public class Tankie : MonoBehaviour {
     private void EmitTears() {
         CancelInvoke("EmitTears");
 
-        ParticleSystem go1 = PoolManager.Pools["Particle"].Spawn(tears, spout1.position, Quaternion.LookRotation(Vector3.right));
-        go1.transform.parent = spout1;
+        ParticleSystem tears1 = PoolManager.Pools["Particle"].Spawn(tears, spout1.position, Quaternion.LookRotation(Vector3.right));
+        tears1.transform.parent = spout1;
 
-        ParticleSystem go2 = PoolManager.Pools["Particle"].Spawn(tears, spout2.position, Quaternion.LookRotation(Vector3.left));
-        go2.transform.parent = spout2;
+        ParticleSystem tears2 = PoolManager.Pools["Particle"].Spawn(tears, spout2.position, Quaternion.LookRotation(Vector3.left));
+        tears2.transform.parent = spout2;
     }
 
     private void Lock() {

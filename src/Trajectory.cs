@@ -69,7 +69,7 @@ public class Trajectory : MonoBehaviour {
 		
 		_hitObject = null;
 		for (int i = 1; i < segmentCount; i++) {
-			// time it takes to traverse one segment of length segScale (careful if velocity is zero)
+			// time it takes to traverse one segment of length segmentScale (careful if velocity is zero)
 			float segTime = (segVelocity.sqrMagnitude != 0) ? segmentScale / segVelocity.magnitude : 0;
 			
 			// add velocity from gravity for this segment's timestep

@@ -91,7 +91,7 @@ public class TutorialManager : MonoBehaviour {
 	/// Releases a message that is waiting for user action; it has no effect unless ShowMessage is
 	/// in its wait loop.
 	/// </summary>
-	public void MosterHit() {
+	public void MonsterHit() {
 		_waitingForUserAction = false;
 	}
 
@@ -166,7 +166,7 @@ public class TutorialManager : MonoBehaviour {
 
 	/// <summary>
 	/// Hides any message still on screen, then shows messageSequence[index] and holds it for
-	/// messageTiming[index] seconds. A timing of 0 holds it until MosterHit is called, with no
+	/// messageTiming[index] seconds. A timing of 0 holds it until MonsterHit is called, with no
 	/// timeout. It ends with the message hidden and _showingMessage false.
 	/// </summary>
 	IEnumerator ShowMessage(int index) {

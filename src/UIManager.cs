@@ -329,7 +329,7 @@ public class UIManager : MonoBehaviour {
 		UpdateStoreBadge ();
 		
 		// check if internet works on this phone
-		bool uiUpdate = Application.internetReachability != NetworkReachability.NotReachable;
+		bool internetReachable = Application.internetReachability != NetworkReachability.NotReachable;
 
 		// turn on the appropriate ribbons
 		NGUITools.SetActive (bestScoreRibbon.gameObject, StatsManager.Instance.HadBestScore ());
@@ -337,7 +337,7 @@ public class UIManager : MonoBehaviour {
 		NGUITools.SetActive (bestTimeRibbon.gameObject, StatsManager.Instance.HadBestTime ());
 
 		// turn on gamecenter, based on their authentication status
-		NGUITools.SetActive (scoreGameCenterButton.gameObject, RankingAndAchievementsManager.Instance.IsUserAuthenticated() && uiUpdate);
+		NGUITools.SetActive (scoreGameCenterButton.gameObject, RankingAndAchievementsManager.Instance.IsUserAuthenticated() && internetReachable);
 
 		// update the social stuff
 		SocialManager.Instance.UpdateSocialPanel();
@@ -351,14 +351,14 @@ public class UIManager : MonoBehaviour {
 	/// zero, both are hidden.
 	/// </summary>
 	public void UpdateStoreBadge () {
-		int a = StoreManager.Instance.ItemsInBudget();
-		if(a>0) {
-			storeInBudgetLabel.text = a.ToString();
+		int itemsInBudget = StoreManager.Instance.ItemsInBudget();
+		if(itemsInBudget>0) {
+			storeInBudgetLabel.text = itemsInBudget.ToString();
 			NGUITools.SetActive (storeBadge.gameObject, true);
 			NGUITools.SetActive (storeInBudgetLabel.gameObject, true);
 		}
 		else {
-			storeInBudgetLabel.text = a.ToString();
+			storeInBudgetLabel.text = itemsInBudget.ToString();
 			NGUITools.SetActive (storeBadge.gameObject, false);
 			NGUITools.SetActive (storeInBudgetLabel.gameObject, false);
 		}
