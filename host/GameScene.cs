@@ -401,7 +401,7 @@ public static partial class Scenes
 		var ph = Obj("PlayHavenManager");
 		var placement = ph.AddComponent<PlayHavenContentRequester>();
 		placement.placement = "game_launch";
-		ph.AddComponent<CMPlayerhavenManager>().gameOpenPlacement = placement;
+		ph.AddComponent<CMPlayHavenManager>().gameOpenPlacement = placement;
 
 		var panels = new List<UIPanel>();
 		foreach (var go in made) if (go.GetComponent<UIPanel>() != null) panels.Add(go.GetComponent<UIPanel>());

@@ -1,18 +1,18 @@
 using UnityEngine;
 
-public class CMPlayerhavenManager : MonoBehaviour {
+public class CMPlayHavenManager : MonoBehaviour {
 	
-	private static CMPlayerhavenManager _instance;
+	private static CMPlayHavenManager _instance;
 	public PlayHavenContentRequester gameOpenPlacement;
 	
 	/// <summary>
 	/// Lazily attaches itself to the object named "PlayHavenManager" when used before Awake.
 	/// </summary>
-	public static CMPlayerhavenManager Instance {
+	public static CMPlayHavenManager Instance {
 		get {
 			if(_instance == null) {
-				Debug.Log("[WARNING]: Had to AddComponent<CMPlayerhavenManager>() because it did not already exist!");
-				_instance = GameObject.Find("PlayHavenManager").AddComponent<CMPlayerhavenManager>();
+				Debug.Log("[WARNING]: Had to AddComponent<CMPlayHavenManager>() because it did not already exist!");
+				_instance = GameObject.Find("PlayHavenManager").AddComponent<CMPlayHavenManager>();
 			}
 			return _instance;
 		}
